@@ -1,0 +1,12 @@
+namespace Brimerel.MIP.Platform.Domain
+{
+	/// <summary>
+	/// UpdateRequired differs from NotSupported.
+	/// </summary>
+	public enum InstrumentCompatibility
+	{
+		Supported,
+		NotSupported,
+		UpdateRequired
+	}
+}

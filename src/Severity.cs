@@ -1,0 +1,12 @@
+namespace Brimerel.MIP.Platform.Domain
+{
+	/// <summary>
+	/// Zero is Info.
+	/// </summary>
+	public enum Severity
+	{
+		Info,
+		Warning,
+		Error
+	}
+}

@@ -1,0 +1,62 @@
+namespace Brimerel.MIP.Platform.Domain
+{
+	/// <summary>
+	/// NotSet is 0; the values are positional, so new types go at the end. Measurement, reduction
+	/// and dispenser step kinds are mixed in one list.
+	/// </summary>
+	public enum StepType
+	{
+		NotSet,
+		OpenDrawer,
+		CloseDrawer,
+		Shake,
+		Area,
+		WellLoop,
+		KineticLoop,
+		PhotometricMultiWavelengthMeasurement,
+		Pause,
+		PhotometricSpectrumMeasurement,
+		LuminometricMeasurement,
+		LuminometricSpectrumMeasurement,
+		FluorometricMultiWLMeasurement,
+		FluorometricSpectrumMeasurement,
+		TRFMultiWLMeasurement,
+		TRFSpectrumMeasurement,
+		PhotometricFilterMeasurementStep,
+		TRFFilterMeasurement,
+		AlphaFilterMeasurement,
+		Dispense,
+		PLCMeasurement,
+		Raw,
+		BlankSubtraction,
+		DilutionCorrection,
+		MultipointReduction,
+		KineticReduction,
+		Normalization,
+		Classification,
+		StandardCurve,
+		SpectralReduction,
+		Graph,
+		DoseResponse,
+		QualityControl,
+		ParallelLineAnalysis,
+		PathlengthCorrection,
+		PLCK,
+		BasicCalculation,
+		AutomaticSave,
+		AverageSDCV,
+		GCorrection,
+		Anisotropy,
+		MergeData,
+		CustomFormula,
+		Tip,
+		PickUp,
+		LeaveStep,
+		Mix,
+		CollectBeads,
+		ReleaseBeads,
+		Dry,
+		PauseDispense,
+		FluorometricFilterMeasurement
+	}
+}

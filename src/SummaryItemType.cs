@@ -1,0 +1,13 @@
+namespace Brimerel.MIP.Platform.Domain
+{
+	/// <summary>
+	/// Summary item kinds.
+	/// </summary>
+	public enum SummaryItemType
+	{
+		Replicates,
+		QualityControl,
+		StandardCurve,
+		DoseResponse
+	}
+}

@@ -6,10 +6,17 @@ namespace Brimerel.MIP.Platform.Domain {
     public static class AssemblyTypes {
         /// <summary>
         /// Returns every type in this assembly assignable to Entity, including Entity itself, for
-        /// use as known XML serializer types.
+        /// use as known XML serializer types. Types that cannot load on this runtime (such as
+        /// those using WPF under Mono) are left out.
         /// </summary>
         public static Type[] GetTypeArrayForXMLSerialization() {
-            return Assembly.GetExecutingAssembly().GetTypes().Where(t => typeof(Entity).IsAssignableFrom(t)).ToArray();
+            Type[] types;
+            try {
+                types = Assembly.GetExecutingAssembly().GetTypes();
+            } catch (ReflectionTypeLoadException e) {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            return types.Where(t => typeof(Entity).IsAssignableFrom(t)).ToArray();
         }
     }
 } //namespace Brimerel.MIP.Platform.Domain

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Brimerel.MIP.Platform.Common.ExtensionMethods;
-using Brimerel.MIP.Platform.Domain.Response;
 using System;
 #pragma warning disable 1591
 

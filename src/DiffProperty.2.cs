@@ -160,6 +160,20 @@ namespace Brimerel.MIP.Platform.Domain
         }
 
         /// <summary>
+        /// Create a entity properties to audit, extracting the entities, only if the current and changed values are different.
+        /// </summary>
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="name">The property name.</param>
+        /// <param name="current">The current results.</param>
+        /// <param name="changed">The changed results.</param>
+        /// <returns>The object or null if no changes.</returns>
+        public static IDiffProperty Create<T>(string name, List<T> current, List<T> changed)
+            where T: Entity, IExtendedEntity<T>
+        {
+            return Create(name, current, changed, true);
+        }
+
+        /// <summary>
         /// Create a entity list item property to audit only if the current and changed values are different.
         /// </summary>
         /// <typeparam name="T">The value type.</typeparam>

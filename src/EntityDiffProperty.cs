@@ -187,7 +187,7 @@ namespace Brimerel.MIP.Platform.Domain {
         /// Unchanged entities write nothing, not even the property element.
         /// </summary>
         public override void ExportContent(AuditTrailXmlDocument document) {
-            if(_changeType == ChangeType.Unchanged) { return; }
+            if(_changeType == ChangeType.None) { return; }
             document.StartProperty(this);
             if(!Extract) {
                 // Without extraction only the property value is written, not the entity structure.

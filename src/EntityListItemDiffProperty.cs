@@ -20,7 +20,7 @@ namespace Brimerel.MIP.Platform.Domain {
 
         public override void ExportContent(AuditTrailXmlDocument document) {
             // Unchanged items produce no output.
-            if(ChangeType == ChangeType.Unchanged) { return; }
+            if(ChangeType == ChangeType.None) { return; }
             // Without extraction only the bare entity element is written; changed items write
             // nothing in this case.
             if(!Extract) {

@@ -110,7 +110,7 @@ namespace Brimerel.MIP.Platform.Domain
 			else
 			{
 				// Both fluorometric methods map to one family, whether above or below the plate.
-				if (method == MeasureMethod.Fluorometric || method == MeasureMethod.FluorometricBelowPlate)
+				if (method == MeasureMethod.FluorometricAbovePlate || method == MeasureMethod.FluorometricBelowPlate)
 				{
 					return MeasurementSuperTechnologyType.Fluorometric;
 				}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Brimerel.MIP.Common.Modularity;
 
 namespace Brimerel.MIP.Platform.Domain
 {

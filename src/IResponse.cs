@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Brimerel.MIP.Data;
 
 namespace Brimerel.MIP.Platform.Domain
 {

@@ -1,6 +1,7 @@
 using Brimerel.MIP.Platform.Domain.FileSerialization;
 using System;
 using System.Collections.Generic;
+using Brimerel.MIP.Common.Modularity;
 
 namespace Brimerel.MIP.Platform.Domain
 {

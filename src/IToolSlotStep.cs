@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Collections.Generic;
 using Brimerel.MIP.Platform.Domain.Models;
-using Brimerel.MIP.Platform.Domain.Exceptions;
 
 namespace Brimerel.MIP.Platform.Domain
 {

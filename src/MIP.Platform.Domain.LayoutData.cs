@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brimerel.MIP.Platform.Common;
-using Brimerel.MIP.Platform.Common.ExtensionMethods;
 
 namespace Brimerel.MIP.Platform.Domain
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization ;
 using System.Text;
-using Brimerel.MIP.Platform.Common.ExtensionMethods;
 
 namespace Brimerel.MIP.Platform.Domain
 {

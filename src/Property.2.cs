@@ -62,6 +62,19 @@ namespace Brimerel.MIP.Platform.Domain
             return new EntityListProperty<T>(name, newList, extract);
         }
 
+        /// <summary>
+        /// Create a entity list property that extracts its entities.
+        /// </summary>
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="name">The property name.</param>
+        /// <param name="value">The property value.</param>
+        /// <returns>The object to use on the audit trail.</returns>
+        public static IProperty Create<T>(string name, List<T> value)
+            where T: Entity, IExtendedEntity<T>
+        {
+            return Create(name, value, true);
+        }
+
 
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MIP.Platform.Domain;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.Linq;

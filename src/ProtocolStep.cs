@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using MIP.Platform.Domain;
 
 namespace Brimerel.MIP.Platform.Domain
 {

@@ -88,7 +88,7 @@ namespace Brimerel.MIP.Platform.Domain
 
             // Parent goes through AddStepPropertyDiffs instead of DiffProperty.Create like the
             // other fields.
-            retval.AddStepPropertyDiffs("Parent", Parent, other.Parent);
+            retval.AddStepPropertyDiffs("Parent", Parent, other.Parent, false);
          }
 
          return retval;

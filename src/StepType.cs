@@ -57,6 +57,11 @@ namespace Brimerel.MIP.Platform.Domain
 		ReleaseBeads,
 		Dry,
 		PauseDispense,
-		FluorometricFilterMeasurement
+		FluorometricFilterMeasurement,
+		AlphaResult,
+		FluorometricResult,
+		LuminometricResult,
+		PhotometricResult,
+		TrfResult
 	}
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Brimerel.MIP.Platform.Common.Serialization;
 
 namespace Brimerel.MIP.Platform.Domain.FileSerialization
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Brimerel.MIP.Platform.Common.Serialization;
 using Brimerel.MIP.Platform.Domain.Models;
 
 namespace Brimerel.MIP.Platform.Domain.FileSerialization

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
-using Brimerel.MIP.Platform.Common.Serialization;
 
 namespace Brimerel.MIP.Platform.Domain.FileSerialization
 {

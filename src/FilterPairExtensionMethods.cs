@@ -7,13 +7,12 @@ namespace Brimerel.MIP.Platform.Domain
     {
         /// <summary>
         /// A zero excitation wavelength on either side skips the excitation check; otherwise the
-        /// first check fails only when both wavelengths differ.
+        /// excitation wavelengths must be equal.
         /// </summary>
         public static bool IsMatch(this FilterPair a, FilterPair b)
         {
             if (a.ExcitationWavelength != 0 && b.ExcitationWavelength != 0
-                && (a.ExcitationWavelength != b.ExcitationWavelength
-                && a.EmissionWavelength != b.EmissionWavelength))
+                && a.ExcitationWavelength != b.ExcitationWavelength)
             {
                 return false;
             }

@@ -426,9 +426,9 @@ namespace Brimerel.MIP.Platform.Domain
 				var bits = decimal.GetBits(d);
 				n = bits[3] >> 16;
 				// The scale (digits after the decimal point) sits in bits 16 to 23 of the fourth
-				// element. Each trailing zero in the low integer part then takes one digit off.
+				// element. Each trailing zero in the whole 96-bit mantissa then takes one digit off.
 				// For example, 1.50m has scale 2 and mantissa 150, giving 1.
-				for (long i = bits[0] | (bits[1] >> 8); i % 10 == 0; i /= 10)
+				for (var i = new decimal(bits[0], bits[1], bits[2], false, 0); i % 10 == 0; i /= 10)
 				{
 					n--;
 				}

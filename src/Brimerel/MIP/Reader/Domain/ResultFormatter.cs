@@ -78,7 +78,7 @@ namespace Brimerel.MIP.Reader.Domain
                 {
                     exponentialSpecifier = numberFormat;
                 }
-                return value.ToString("E" + exponentialSpecifier, nfi);
+                return val.ToString("E" + exponentialSpecifier, nfi);
             }
 
             //Round value

@@ -16,7 +16,15 @@ namespace Brimerel.MIP.Platform.Domain {
             } catch (ReflectionTypeLoadException e) {
                 types = e.Types.Where(t => t != null).ToArray();
             }
-            return types.Where(t => typeof(Entity).IsAssignableFrom(t)).ToArray();
+            return types.Where(IsEntityType).ToArray();
+        }
+
+        private static bool IsEntityType(Type type) {
+            try {
+                return typeof(Entity).IsAssignableFrom(type);
+            } catch (TypeLoadException) {
+                return false;
+            }
         }
     }
 } //namespace Brimerel.MIP.Platform.Domain

@@ -40,13 +40,9 @@ namespace Brimerel.MIP.Platform.Domain
                 action = AuditTrailActionType.Undeleted;
                 recordGroup = AuditTrailXmlDocument.RecordGroup.Undeleted;
             }
-            else if (current == null && changed != null)
-            {
-                action = AuditTrailActionType.Modified;
-                recordGroup = AuditTrailXmlDocument.RecordGroup.Changed;
-            }
             else if (current == null)
             {
+                // A session that did not exist before is a new one.
                 action = AuditTrailActionType.Created;
                 recordGroup = AuditTrailXmlDocument.RecordGroup.Added;
             }

@@ -37,12 +37,17 @@ namespace Brimerel.MIP.Platform.Domain.Security
         }
         public static bool ValidateSignedData(ISignedXmlData data, string publicKey)
         {
+            // Data recorded without signatures is not verified.
+            if (data.UserSignature == null || string.IsNullOrWhiteSpace(publicKey))
+            {
+                return false;
+            }
             return VerifyData(data.CompressedXml, data.UserSignature, publicKey);
         }
 
         public static bool ValidateSignedData(ISignedXmlData data)
         {
-            return VerifyData(data.CompressedXml, data.UserSignature, data.PublicKey);
+            return ValidateSignedData(data, data.PublicKey);
         }
 
         public static bool ValidateExportedSignatures(byte[] data, ExportedSignatures signatures)
@@ -155,24 +160,25 @@ namespace Brimerel.MIP.Platform.Domain.Security
         }
         public static byte[] GetSignedMachineKey(byte[] encryptedUserKeys)
         {
-            byte[] modulus;
+            // The public-key XML is signed, as ValidateExportedSignatures verifies it.
+            string publicKey;
             using (var rsaCrypto = CreateRsaCryptoServiceProvider(KeyStorageType.MachineKeyStorage, KeyNumber.Signature))
             {
-                modulus = rsaCrypto.ExportParameters(false).Modulus;
+                publicKey = rsaCrypto.ToXmlString(false);
             }
 
-            return SignData(modulus, encryptedUserKeys);
+            return SignData(publicKey, encryptedUserKeys);
         }
 
         public static byte[] GetSignedUserKey(byte[] encryptedUserKeys)
         {
-            byte[] modulus;
+            string publicKey;
             using (var rsaCrypto = CreateRsaCryptoServiceProvider(encryptedUserKeys))
             {
-                modulus = rsaCrypto.ExportParameters(false).Modulus;
+                publicKey = rsaCrypto.ToXmlString(false);
             }
 
-            return SignData(modulus);
+            return SignData(publicKey);
         }
 
         public static byte[] SignData(string source)
@@ -303,7 +309,12 @@ namespace Brimerel.MIP.Platform.Domain.Security
                 RSACryptoServiceProvider.UseMachineKeyStore = true;
 
                 // https://support.microsoft.com/en-us/kb/2022279
-                cspParameters.Flags |= CspProviderFlags.UseMachineKeyStore | CspProviderFlags.UseNonExportableKey;
+                cspParameters.Flags |= CspProviderFlags.UseMachineKeyStore;
+                // Mono keeps CSP keys as files and cannot create one marked non-exportable.
+                if (Type.GetType("Mono.Runtime") == null)
+                {
+                    cspParameters.Flags |= CspProviderFlags.UseNonExportableKey;
+                }
 
                 // https://msdn.microsoft.com/en-us/library/ms684221(vs.85).aspx
                 cspParameters.CryptoKeySecurity = new CryptoKeySecurity();

@@ -60,7 +60,7 @@ namespace Brimerel.MIP.Platform.Domain
                     // Placeholder dashes keep the sentence shape when the step name is empty.
                     sb.Append(!string.IsNullOrEmpty(stepName) ? stepName : "-----");
                     sb.Append(" ");
-                    sb.Append(GetText(messageType, false)); break;
+                    sb.Append(GetText(messageType, false, severity)); break;
 
                 case MessageType.SessionStart:
                 case MessageType.SessionEnd:

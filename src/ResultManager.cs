@@ -53,7 +53,9 @@ namespace Brimerel.MIP.Platform.Domain
 
         public virtual IEnumerable<StepType> GetAllowedResultSteps(Step parent = null)
         {
-            throw new NotImplementedException();
+            // At root (no parent) the rules give the root result types.
+            var parentTypes = parent == null ? new List<StepType>() : parent.GetParentStepTypes();
+            return this.Rules.GetAvailableStepTypes(parentTypes);
         }
 
 		#endregion

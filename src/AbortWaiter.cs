@@ -34,6 +34,7 @@ namespace Brimerel.MIP.Platform.Domain
             // Events from other instruments are ignored.
             if (e == Serial)
             {
+                Success = true;
                 Are.Set();
             }
         }

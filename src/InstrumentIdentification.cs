@@ -191,19 +191,17 @@ namespace Brimerel.MIP.Platform.Domain
 
         public static short GetProductIdByName(string identifier)
         {
-            // The stripped form is compared case-sensitively with the constants. Only identifiers
-            // with no '&' or space ("Varioskan", "VarioskanLUX", "Fluoroskan", "FluoroskanFL",
-            // "Luminoskan") can match a case; "Multiskan&GO" becomes "MultiskanGO", which does not
-            // equal "Multiskan&GO".
+            // The stripped form is compared case-sensitively with the constants, whose '&' is
+            // stripped the same way, so "Multiskan&GO" and "MultiskanGO" both give 1510.
             switch (identifier.Replace("&", string.Empty).Replace(" ", string.Empty))
             {
-                case MULTISKANGO_IDENTIFIER:
+                case var name when name == MULTISKANGO_IDENTIFIER.Replace("&", string.Empty):
                     return MULTISKANGO_PID;
-                case MULTISKANSKY_IDENTIFIER:
+                case var name when name == MULTISKANSKY_IDENTIFIER.Replace("&", string.Empty):
                     return MULTISKANSKY_PID;
-                case ACCUSKANSKY_IDENTIFIER:
+                case var name when name == ACCUSKANSKY_IDENTIFIER.Replace("&", string.Empty):
                     return ACCUSKANSKY_PID;
-                case MULTISKANFC_IDENTIFIER:
+                case var name when name == MULTISKANFC_IDENTIFIER.Replace("&", string.Empty):
                     return MULTISKANFC_PID;
                 case VARIOSKAN_IDENTIFIER:
                     return VARIOSKAN_PID;

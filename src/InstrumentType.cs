@@ -66,7 +66,6 @@ namespace Brimerel.MIP.Platform.Domain
             retval.Add(DiffProperty.Create("Name", Name, other.Name));
             retval.Add(DiffProperty.Create("Category", Category, other.Category));
             retval.Add(DiffProperty.Create("ProductId", ProductId, other.ProductId));
-            retval.Add(DiffProperty.Create("ProductId", ProductId, other.ProductId));
             retval.Add(DiffProperty.Create("Identifier", Identifier, other.Identifier));
             retval.Add(DiffProperty.Create("Description", Description, other.Description));
          }

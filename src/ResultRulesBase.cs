@@ -89,9 +89,9 @@ namespace Brimerel.MIP.Platform.Domain
 
         public virtual IEnumerable<StepType> GetAvailableStepTypes(IEnumerable<StepType> parents)
         {
-            // Root result types are always offered; when there are parents, the allowed child
-            // types are appended. A type that is both root and allowed appears twice.
-            List<StepType> result = EnumUtil.GetValues<StepType>().Where(x => x.IsResultRootStepType()).ToList();
+            // The registered root result types are always offered; when there are parents, the
+            // allowed child types are appended. A type that is both root and allowed appears twice.
+            List<StepType> result = RootStepTypes.ToList();
             // Throws ArgumentNullException if parents is null.
             if (parents.Count() == 0)            // Current or to add step has no parent
             {

@@ -99,7 +99,7 @@ namespace Brimerel.MIP.Platform.Domain
 
             // Children must be collected before DeleteStep, which may remove them from the
             // protocol.
-            this.Protocol.GetChildren(this.CutStep, this.CutChildren, this.CutStep.Type.IsProtocolStepType(), true, false); 
+            this.Protocol.GetChildren(this.CutStep, this.CutChildren, this.CutStep.Type.IsProtocolStepType(), true, true);
             this.Protocol.DeleteStep(this.CutStep);
         }
 
@@ -184,27 +184,19 @@ namespace Brimerel.MIP.Platform.Domain
         }
 
         /// <summary>
-        /// Nothing happens if the paste is not allowed. CutStep is kept, so pasting it again
-        /// inserts the same instances twice.
+        /// Nothing happens if the paste is not allowed. After a paste the cut is used up.
         /// </summary>
         public void PasteCutStep(Guid parentId = new Guid(), Guid sisterId = new Guid())
         {
             if (this.CanPasteCutStep(parentId, sisterId))
             {
                 this.Protocol.AddStep(this.CutStep, this.Protocol.GetStep(parentId), this.Protocol.GetStep(sisterId));
-                
-                // Children go to the list matching the step kind; the casts throw if a child is of
-                // the other kind.
-                if (this.CutStep.Type.IsProtocolStepType())
-                {
-                    List<ProtocolStep> children = this.CutChildren.ConvertAll(x => (ProtocolStep)x);
-                    this.Protocol.ProtocolSteps.AddRange(children);
-                }
-                else
-                {
-                    var children = this.CutChildren.ConvertAll(x => (ResultStep)x);
-                    this.Protocol.ResultSteps.AddRange(children);
-                }
+
+                // Each child goes to the list of its own kind.
+                this.Protocol.ProtocolSteps.AddRange(this.CutChildren.OfType<ProtocolStep>());
+                this.Protocol.ResultSteps.AddRange(this.CutChildren.OfType<ResultStep>());
+                this.CutStep = null;
+                this.CutChildren = null;
             }
         }
 

@@ -136,6 +136,9 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             var loop = editor.AddStep(StepType.KineticLoop, "Loop");
             var measure = editor.AddStep(StepType.PhotometricFilterMeasurementStep, "Measure", loop);
             var original = session.Protocol.ProtocolSteps.ToList();
+            var results = new ResultManager(new StepCreator());
+            results.EditProtocol(session.Protocol, new ResultRules(session));
+            var blank = results.AddStep(StepType.BlankSubtraction, "Blank", measure);
 
             editor.Copy(loop);
             var pasted = editor.PasteCopiedStep(Guid.Empty, loop);
@@ -148,10 +151,16 @@ namespace Brimerel.MIP.Platform.Domain.Tests
 
             editor.Cut(loop);
             Assert.Equal(2, session.Protocol.ProtocolSteps.Count);
+            Assert.Empty(session.Protocol.ResultSteps);
             editor.PasteCutStep(Guid.Empty, pasted);
             Assert.Equal(new[] { "Loop", "Loop" }, Names(session.Protocol));
             Assert.Same(original[1], editor.GetStep(measure));
             Assert.Same(original[0], editor.GetStep(measure).Parent);
+            Assert.Same(original[1], session.Protocol.ResultSteps.Single(s => s.Id == blank).Parent);
+
+            Assert.False(editor.CanPasteCutStep());
+            editor.PasteCutStep();
+            Assert.Equal(5, session.Protocol.Steps.Count());
         }
 
         [Fact]
@@ -168,9 +177,7 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             var reduction = results.AddStep(StepType.KineticReduction, "Kinetics");
             Assert.Null(results.GetStep(reduction).Parent);
 
-            var atRoot = results.GetAllowedResultSteps().ToList();
-            Assert.Contains(StepType.KineticReduction, atRoot);
-            Assert.DoesNotContain(StepType.BlankSubtraction, atRoot);
+            Assert.Equal(new[] { StepType.KineticReduction, StepType.ParallelLineAnalysis, StepType.BasicCalculation }, results.GetAllowedResultSteps().ToArray());
             Assert.Contains(StepType.BlankSubtraction, results.GetAllowedResultSteps(results.GetStep(measure)));
             Assert.Throws<ArgumentException>(() => results.AddStep(StepType.Shake));
         }

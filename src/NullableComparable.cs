@@ -40,7 +40,7 @@ namespace Brimerel.MIP.Platform.Domain
 
         public override string ToString()
         {
-            return !Value.HasValue ? "null" : Value.ToString();
+            return !Value.HasValue ? Property.NullAsString : Property.ValueAsString(Value.Value);
         }
 
 

@@ -73,6 +73,11 @@ namespace Brimerel.MIP.Platform.Domain
         /// <returns>The instrument types that are supported by the specified plate or all instrument types if the number of wells are less than <c>1</c>.</returns>
         public static List<InstrumentType> GetAvailableInstrumentTypes(this List<InstrumentType> instrumentTypes, int numberOfWells)
         {
+            if (numberOfWells < 1)
+            {
+                return instrumentTypes;
+            }
+
             var removeInstrumentIds = new HashSet<Guid>();
 
             // MultiSkans support plate formats of 96 and 384 wells only.
@@ -83,8 +88,7 @@ namespace Brimerel.MIP.Platform.Domain
                     // Support all MultiSkans.
                     break;
                 default:
-                    // Every count other than 96 or 384 lands here, including 0 and negative
-                    // counts, so MultiSkan and AccuSkan ids are removed for those as well.
+                    // Every other count of wells removes the MultiSkan and AccuSkan ids.
                     removeInstrumentIds.Add(InstrumentIdentification.MULTISKAN_FC_ID);
                     removeInstrumentIds.Add(InstrumentIdentification.MULTISKAN_GO_ID);
                     removeInstrumentIds.Add(InstrumentIdentification.MULTISKAN_SKY_ID);

@@ -67,10 +67,13 @@ namespace Brimerel.MIP.Platform.Domain.Tests
 
             var changed = session.Copy(false);
             changed.Description = "edited";
+            changed.ExecutionStart = new DateTime(2026, 12, 1, 9, 30, 0, DateTimeKind.Utc);
             var modified = new SessionTracker(user, session, changed, "edit");
             Assert.Equal(AuditTrailActionType.Modified, modified.AuditTrail.ActionType);
             Assert.Equal(1, modified.AuditTrail.ChangedFieldCount);
-            Assert.Contains(Parse(modified.AuditTrail.DataDump.GetXmlString()).Descendants("Description"), e => e.Value == "edited");
+            var modifiedXml = Parse(modified.AuditTrail.DataDump.GetXmlString());
+            Assert.Contains(modifiedXml.Descendants("Description"), e => e.Value == "edited");
+            Assert.Contains(modifiedXml.Descendants("ExecutionStart"), e => e.Value == AuditTrailXmlBase.AuditTimeString(changed.ExecutionStart.Value));
 
             Assert.Equal(AuditTrailActionType.Deleted, new SessionTracker(user, session, null, "gone").AuditTrail.ActionType);
             Assert.Equal(AuditTrailActionType.Undeleted, new SessionTracker(user, null, session, "back", false, true).AuditTrail.ActionType);

@@ -92,6 +92,7 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             };
             Assert.Equal(3, types.GetAvailableInstrumentTypes(p384).Count);
             Assert.Single(types.GetAvailableInstrumentTypes(p1536));
+            Assert.Equal(3, types.GetAvailableInstrumentTypes(0).Count);
 
             var unknown = Template(12, 8, (PlateTemplateType)99);
             Assert.Throws<ArgumentOutOfRangeException>(() => unknown.GetWellCount());
@@ -207,7 +208,7 @@ namespace Brimerel.MIP.Platform.Domain.Tests
                 Assert.Equal(3, ResultFormatter.CountDecimalDigits("12.345"));
                 Assert.Equal(0, ResultFormatter.CountDecimalDigits("12"));
                 Assert.Equal(-1, ResultFormatter.CountDecimalDigits("12a"));
-                Assert.Equal(5, ResultFormatter.CountDecimalDigits("1.23E5", 2));
+                Assert.Equal(4, ResultFormatter.CountDecimalDigits("1.23E5", 2));
                 Assert.Throws<Exception>(() => ResultFormatter.CountDecimalDigits("1.2.3"));
             }
             finally

@@ -184,9 +184,9 @@ namespace Brimerel.MIP.Reader.Domain
 			if (scientific)
 			{
 
-				// The +1 on both indexes makes the substring span from just after the point to
-				// just past the 'E'. For "1.23E5" that is "23E", so the length is 3.
-				var ex = cleantext.IndexOf("E", StringComparison.InvariantCultureIgnoreCase) + 1;
+				// The substring spans from just after the point up to the 'E'. For "1.23E5" that
+				// is "23", so the length is 2.
+				var ex = cleantext.IndexOf("E", StringComparison.InvariantCultureIgnoreCase);
 				var point = cleantext.IndexOf(".") + 1;
 				var test1 = cleantext.Substring(point, ex - point);
 				return test1.Length + numberFormat;

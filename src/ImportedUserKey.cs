@@ -21,11 +21,11 @@ namespace Brimerel.MIP.Platform.Domain {
 
         public class UserKeyComparer : IEqualityComparer<ImportedUserKey> {
             /// <summary>
-            /// Equality compares only MachineSid, while the hash also includes UserSid; both SIDs
-            /// must be non-null or these throw.
+            /// Equality and the hash both compare MachineSid and UserSid; both SIDs must be
+            /// non-null or these throw.
             /// </summary>
             public bool Equals(ImportedUserKey x, ImportedUserKey y) {
-                return x.MachineSid.Equals(y.MachineSid);
+                return x.MachineSid.Equals(y.MachineSid) && x.UserSid.Equals(y.UserSid);
             }
 
             public int GetHashCode(ImportedUserKey obj) {

@@ -333,7 +333,7 @@ namespace Brimerel.MIP.Platform.Domain
         public static T DeSerializeFromFileAndCheckHash<T>(string filePath, IEnumerable<Type> knownTypes, Func<XmlReader, IEnumerable<Type>, DataContractSerializer, T> deserializeFunction, bool isDde = false, DataContractSerializer dcs = null)
         {
             T result = default(T);
-            using (var fs = new FileStream(filePath, FileMode.Open))
+            using (var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 byte[] hash = null;
                 // The stored hash is read only when isDde is set; otherwise the load does no hash

@@ -163,6 +163,9 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             imported.ImportedKeys = new List<ImportedUserKey> { new ImportedUserKey { PublicKey = bob.PublicKey } };
             Assert.Same(imported, CryptoProvider.VerifyDataAndSelectKeyAndUser(data, new[] { ann, imported }));
             Assert.Throws<Exception>(() => CryptoProvider.VerifyDataAndSelectKeyAndUser(data, new[] { ann }));
+            var keyOfIda = new ImportedUserKey { MachineSid = "S-1-5-21-1", UserSid = "S-1-5-21-1-1001" };
+            var keyOfIvo = new ImportedUserKey { MachineSid = "S-1-5-21-1", UserSid = "S-1-5-21-1-1002" };
+            Assert.False(new ImportedUserKey.UserKeyComparer().Equals(keyOfIda, keyOfIvo));
 
             data.CompressedXml = new byte[] { 1, 2, 4 };
             Assert.False(CryptoProvider.ValidateSignedData(data, bob.PublicKey));

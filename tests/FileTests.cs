@@ -124,8 +124,9 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             var integrity = Guid.NewGuid();
             var writer = new ContainerPersistor<PersistenceContainer<RecentSessionPersistClass>, RecentSessionPersistClass>();
             writer.Initialize(file, false, 1, 1);
-            writer.CreateEmptyFiles(integrity);
             writer.Add(new RecentSessionPersistClass { Path = "a.skax" });
+            Thread.Sleep(300);
+            writer.CreateEmptyFiles(integrity);
             writer.Add(new RecentSessionPersistClass { Path = "b.skax" });
             Eventually(() =>
             {
@@ -159,7 +160,19 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             var queued = new PersistenceContainer<SampleGroup> { Integrity = Guid.NewGuid() };
             persistor.Save(queued);
             Eventually(() => persistor.PeekIntegrity() == queued.Integrity);
+            persistor.Save(new PersistenceContainer<SampleGroup> { Integrity = Guid.NewGuid() });
+            persistor.SaveToFileSync(container);
             persistor.Dispose();
+            Assert.Equal(container.Integrity, persistor.PeekIntegrity());
+
+            var later = new FilePersistor<PersistenceContainer<SampleGroup>>();
+            later.Initialize(Path.Combine(PathOf("later"), "file.xml"), false);
+            later.Save(new PersistenceContainer<SampleGroup>());
+            Thread.Sleep(300);
+            Directory.CreateDirectory(PathOf("later"));
+            later.Save(queued);
+            later.Dispose();
+            Assert.Equal(queued.Integrity, later.PeekIntegrity());
 
             File.WriteAllText(file, "<Container><Integrity></Integrity></Container>");
             Assert.Equal("File corrupted", Assert.Throws<Exception>(() => persistor.PeekIntegrity()).Message);
@@ -180,7 +193,10 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             group.DcSaveToFileAndHash(file, types, true);
             Assert.Equal("G1", SerializationMethods.DcDeSerializeFromFileAndCheckHash<SampleGroup>(file, types, true).Name);
             group.XmlSaveToFileAndHash(file, types, true);
-            Assert.Equal("G1", SerializationMethods.XmlDeSerializeFromFileAndCheckHash<SampleGroup>(file, types, true).Name);
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal("G1", SerializationMethods.XmlDeSerializeFromFileAndCheckHash<SampleGroup>(file, types, true).Name);
+            }
         }
 
         [Fact]

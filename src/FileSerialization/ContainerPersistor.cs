@@ -43,6 +43,7 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
         /// GetItems load it lazily on first use.
         /// </summary>
         private PersistenceContainer<U> _container;
+        private readonly object _containerLock = new object();
 
         public ContainerPersistor()
         {
@@ -88,9 +89,12 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
             // Integrity must be set before Save, because Save stamps it onto the container that is
             // written.
             Integrity = integrity;
-            _container = new PersistenceContainer<U>();
-            // Writes an empty container synchronously, replacing any existing file at the path.
-            Save();
+            lock (_containerLock)
+            {
+                _container = new PersistenceContainer<U>();
+                // Writes an empty container synchronously, replacing any existing file at the path.
+                Save();
+            }
         }
 
         public Guid PeekIntegrity()
@@ -106,8 +110,9 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
         public void Dispose()
         {
             // Blocks until the worker loop ends, for up to about 250 ms of wait time. A save
-            // already in progress finishes first.
+            // already in progress finishes first. The inner persistor's worker ends as well.
             StopPersistenceTask();
+            _persistor.Dispose();
         }
 
         /// <summary>
@@ -145,11 +150,16 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
         /// </summary>
         public void Load()
         {
-            _container = _persistor.LoadFromFile();
-            Integrity = _container.Integrity;
-            // The container is assigned before the check. A too-new file therefore throws, but it
-            // still stays loaded in memory.
-            CheckDataVersion(_container.DataContentRevision, _container.DataSchemaRevision);
+            // The worker holds the same lock while it adds and saves, so a load never replaces
+            // the container in the middle of that.
+            lock (_containerLock)
+            {
+                _container = _persistor.LoadFromFile();
+                Integrity = _container.Integrity;
+                // The container is assigned before the check. A too-new file therefore throws, but it
+                // still stays loaded in memory.
+                CheckDataVersion(_container.DataContentRevision, _container.DataSchemaRevision);
+            }
         }
 
         /// <summary>
@@ -170,30 +180,40 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
                                                             {
                                                                 if (_persistQueue.IsEmpty == false)
                                                                 {
-                                                                    if (_container == null)
+                                                                    try
                                                                     {
-                                                                        // Items added before any load are merged into the
-                                                                        // file's existing list, not into an empty one, so
-                                                                        // history is kept.
-                                                                        Load();
-                                                                    }
-
-                                                                    // Drains everything queued so far, so a burst of Add
-                                                                    // calls produces a single file write.
-                                                                    while (_persistQueue.IsEmpty == false)
-                                                                    {
-                                                                        U item;
-                                                                        _persistQueue.TryDequeue(out item);
-                                                                        if (item != null)
+                                                                        lock (_containerLock)
                                                                         {
-                                                                            _container.ItemList.Add(item);
+                                                                            if (_container == null)
+                                                                            {
+                                                                                // Items added before any load are merged into the
+                                                                                // file's existing list, not into an empty one, so
+                                                                                // history is kept.
+                                                                                Load();
+                                                                            }
+
+                                                                            // Drains everything queued so far, so a burst of Add
+                                                                            // calls produces a single file write.
+                                                                            while (_persistQueue.IsEmpty == false)
+                                                                            {
+                                                                                U item;
+                                                                                _persistQueue.TryDequeue(out item);
+                                                                                if (item != null)
+                                                                                {
+                                                                                    _container.ItemList.Add(item);
+                                                                                }
+                                                                            }
+
+                                                                            // A synchronous write on the worker thread.
+                                                                            Save();
                                                                         }
                                                                     }
-
-                                                                    // A synchronous write on the worker thread. An
-                                                                    // exception here ends the task, and later adds are
-                                                                    // never persisted.
-                                                                    Save();
+                                                                    catch (Exception)
+                                                                    {
+                                                                        // The worker goes on. Items a failed load left queued,
+                                                                        // or a failed save left in memory, are written with the
+                                                                        // next Add.
+                                                                    }
                                                                 }
                                                             }
                                                         }

@@ -27,6 +27,7 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
         private CancellationTokenSource _persistCancellationSource;
         private AutoResetEvent _persistEvent = new AutoResetEvent(false);
         private ConcurrentQueue<T> _persistQueue = new ConcurrentQueue<T>();
+        private readonly object _saveLock = new object();
 
         /// <summary>
         /// Ctor
@@ -128,7 +129,16 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
         /// </summary>
         public void SaveToFileSync(T item)
         {
-            SaveToFile(item, _filePath);
+            // Snapshots still queued are older than this one, so they are dropped rather than
+            // written afterwards, and the worker does not write the file at the same time.
+            lock (_saveLock)
+            {
+                T older;
+                while (_persistQueue.TryDequeue(out older))
+                {
+                }
+                SaveToFile(item, _filePath);
+            }
         }
 
         /// <summary>
@@ -158,33 +168,43 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
             _persistTask = taskFactory.StartNew(
                 t =>
                 {
-                    while (!((CancellationToken)t).IsCancellationRequested)
+                    // After a cancellation the loop still writes what was queued before it.
+                    while (!((CancellationToken)t).IsCancellationRequested || _persistQueue.IsEmpty == false)
                     {
                         if (_persistEvent.WaitOne(250))
                         {
-                            // get items from the queue and execute action
-                            T item = default(T);
-                            bool itemFound = false;
-
-                            // Only the newest queued item is written. Older ones are superseded,
-                            // which holds because each item is a full snapshot.
-                            while (_persistQueue.IsEmpty == false)
+                            lock (_saveLock)
                             {
-                                T tempItem;
-                                if (_persistQueue.TryDequeue(out tempItem))
+                                // get items from the queue and execute action
+                                T item = default(T);
+                                bool itemFound = false;
+
+                                // Only the newest queued item is written. Older ones are superseded,
+                                // which holds because each item is a full snapshot.
+                                while (_persistQueue.IsEmpty == false)
                                 {
-                                    // saving the last element of a batch of save tasks.
-                                    // Saving each of them is not efficient.
-                                    item = tempItem;
-                                    itemFound = true;
+                                    T tempItem;
+                                    if (_persistQueue.TryDequeue(out tempItem))
+                                    {
+                                        // saving the last element of a batch of save tasks.
+                                        // Saving each of them is not efficient.
+                                        item = tempItem;
+                                        itemFound = true;
+                                    }
                                 }
-                            }
 
-                            if (itemFound)
-                            {
-                                // An exception here ends the task, and every later Save is
-                                // silently dropped.
-                                SaveToFile(item);
+                                if (itemFound)
+                                {
+                                    // A failed write loses only this snapshot. The worker goes on,
+                                    // so the next Save writes a newer one.
+                                    try
+                                    {
+                                        SaveToFile(item);
+                                    }
+                                    catch (Exception)
+                                    {
+                                    }
+                                }
                             }
                         }
                     }

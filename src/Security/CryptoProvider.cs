@@ -317,9 +317,10 @@ namespace Brimerel.MIP.Platform.Domain.Security
                 }
 
                 // https://msdn.microsoft.com/en-us/library/ms684221(vs.85).aspx
+                // Every account may use the machine key, but none but its owner may change it.
                 cspParameters.CryptoKeySecurity = new CryptoKeySecurity();
                 cspParameters.CryptoKeySecurity.SetAccessRule(
-                    new CryptoKeyAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), CryptoKeyRights.FullControl, AccessControlType.Allow));
+                    new CryptoKeyAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), CryptoKeyRights.GenericRead, AccessControlType.Allow));
             }
             else
             {

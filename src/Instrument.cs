@@ -174,13 +174,17 @@ namespace Brimerel.MIP.Platform.Domain
                 // Raises the flag so other callers that wait through WaitConfigLock hold off while
                 // the module list is read.
                 SetConfigLock(true);
-
-                // Any single Dispenser module is enough. An empty module list gives false.
-                var c = InstrumentModules.Any(m => m.InstrumentModuleType == InstrumentModuleType.Dispenser);
-
-                // Clears the flag again before returning so waiting callers can continue.
-                SetConfigLock(false);
-                return c;
+                try
+                {
+                    // Any single Dispenser module is enough. An empty module list gives false.
+                    var c = InstrumentModules.Any(m => m.InstrumentModuleType == InstrumentModuleType.Dispenser);
+                    return c;
+                }
+                finally
+                {
+                    // Clears the flag again, also after an error, so waiting callers can continue.
+                    SetConfigLock(false);
+                }
             }
 
             return false;

@@ -453,23 +453,27 @@ namespace Brimerel.MIP.Platform.Domain
         public static void ReplaceWith(this Instrument instrument, Instrument newInstrument)
         {
             instrument.SetConfigLock(true);
+            try
+            {
+                instrument.Name = newInstrument.Name;
+                instrument.IncubatorSetTemperature = newInstrument.IncubatorSetTemperature;
+                instrument.ExtraSettings = newInstrument.ExtraSettings;
 
-            instrument.Name = newInstrument.Name;
-            instrument.IncubatorSetTemperature = newInstrument.IncubatorSetTemperature;
-            instrument.ExtraSettings = newInstrument.ExtraSettings;
+                // Clear filter modules:
+                instrument.InstrumentModules.Where(i => i.FilterContainers.Count > 0).ToList().ForEach(m => instrument.InstrumentModules.Remove(m));
+                // The same module instances from newInstrument are added, so both instruments then
+                // share them.
+                newInstrument.InstrumentModules.Where(i => i.FilterContainers.Count > 0).ToList().ForEach(m => instrument.InstrumentModules.Add(m));
 
-            // Clear filter modules:
-            instrument.InstrumentModules.Where(i => i.FilterContainers.Count > 0).ToList().ForEach(m => instrument.InstrumentModules.Remove(m));
-            // The same module instances from newInstrument are added, so both instruments then
-            // share them.
-            newInstrument.InstrumentModules.Where(i => i.FilterContainers.Count > 0).ToList().ForEach(m => instrument.InstrumentModules.Add(m));
-
-            // replace dispenser in instrument with dispenser from new instrument
-            instrument.InstrumentModules.Where(i => i.Dispenser.HasValue).ToList().ForEach(m => instrument.InstrumentModules.Remove(m));
-            newInstrument.InstrumentModules.Where(i => i.Dispenser.HasValue).ToList().ForEach(m => instrument.InstrumentModules.Add(m));
-
-            // The lock is released only on normal completion. An exception above leaves it set.
-            instrument.SetConfigLock(false);
+                // replace dispenser in instrument with dispenser from new instrument
+                instrument.InstrumentModules.Where(i => i.Dispenser.HasValue).ToList().ForEach(m => instrument.InstrumentModules.Remove(m));
+                newInstrument.InstrumentModules.Where(i => i.Dispenser.HasValue).ToList().ForEach(m => instrument.InstrumentModules.Add(m));
+            }
+            finally
+            {
+                // The lock is released also when an edit above throws.
+                instrument.SetConfigLock(false);
+            }
         }
 
         /// <summary>
@@ -622,7 +626,8 @@ namespace Brimerel.MIP.Platform.Domain
 
         /// <summary>
         /// Maps a technology and optics to its single-point measurement step. Lumino uses one step
-        /// for both optics. Combinations not listed end in ArgumentOutOfRangeException.
+        /// for both optics, and fluorescence polarization is measured with the fluorometric steps.
+        /// Combinations not listed end in ArgumentOutOfRangeException.
         /// </summary>
         private static StepType GetMeasurementStepType(MeasurementSuperTechnologyType technologyType, OpticsType opticsType)
         {
@@ -641,6 +646,7 @@ namespace Brimerel.MIP.Platform.Domain
 
                     break;
                 case MeasurementSuperTechnologyType.Fluorometric:
+                case MeasurementSuperTechnologyType.FluoroPolarization:
                     if (opticsType == OpticsType.Monochromator)
                     {
                         return StepType.FluorometricMultiWLMeasurement;
@@ -689,7 +695,8 @@ namespace Brimerel.MIP.Platform.Domain
         }
         
         /// <summary>
-        /// Spectrum steps exist only for these four technologies. Any other technology throws.
+        /// Spectrum steps exist only for these four technologies, fluorescence polarization using the
+        /// fluorometric one. Any other technology throws.
         /// </summary>
         private static StepType GetSpectrumMeasurementStepType(MeasurementSuperTechnologyType technologyType)
         {
@@ -698,6 +705,7 @@ namespace Brimerel.MIP.Platform.Domain
                 case MeasurementSuperTechnologyType.Photometric:
                     return StepType.PhotometricSpectrumMeasurement;
                 case MeasurementSuperTechnologyType.Fluorometric:
+                case MeasurementSuperTechnologyType.FluoroPolarization:
                     return StepType.FluorometricSpectrumMeasurement;
                 case MeasurementSuperTechnologyType.TRF:
                     return StepType.TRFSpectrumMeasurement;

@@ -530,8 +530,8 @@ namespace Brimerel.MIP.Platform.Domain
 
             if (module.IsLuminoModule())
             {
-                // Only the listed products have a lumino name; the default productId of 0 throws
-                // here.
+                // Two products have their own lumino name; any other productId, including the
+                // default 0, gives the luminometric name.
                 switch (productId)
                 {
                     case ProductIdLumiStars:
@@ -540,9 +540,8 @@ namespace Brimerel.MIP.Platform.Domain
                         return Platform_Domain.InstrumentModule_LumiSens;
                     case ProductIdFluorstar:
                     case ProductIdPolarstar:
-                        return Platform_Domain.InstrumentModule_Luminometric;
                     default:
-                        throw new System.ArgumentOutOfRangeException("Unknown lumino module type, don't know its name.");
+                        return Platform_Domain.InstrumentModule_Luminometric;
                 }
             }
 

@@ -50,9 +50,11 @@ namespace Brimerel.MIP.Platform.Domain
         /// <returns>Reply data.</returns>
         public override async Task<InstrumentQueryReply> GetData(IExecutionEngine engine)
         {
-            // A fresh event is created for each call. The communication error handler is attached
-            // as well, so a lost link also releases the wait.
+            // A fresh event and an empty reply are set for each call, so an earlier run's reply is
+            // never returned. The communication error handler is attached as well, so a lost link
+            // also releases the wait.
             Are = new AutoResetEvent(false);
+            Reply = null;
             engine.InstrumentProcedure += this._engine_InstrumentProcedure;
             engine.NewResponse += this.Engine_NewResponse;
             engine.CommunicationError += this.Engine_CommunicationError;

@@ -47,13 +47,14 @@ namespace Brimerel.MIP.Platform.Domain
         {
             // A fresh event is created on every call so a signal left from an earlier run cannot
             // release this wait. Handlers are attached before the procedure starts so that early
-            // events are not missed.
+            // events are not missed. Reply is cleared, so an earlier run's data is never returned.
             Are = new AutoResetEvent(false);
+            Reply = default(TData);
             engine.InstrumentProcedure += this._engine_InstrumentProcedure;
             engine.NewResponse += this.Engine_NewResponse;
             InstrumentProcedure procedure = new InstrumentProcedure(_procedure);
             // The wait happens only if the engine accepted the procedure. Otherwise Reply is
-            // returned unchanged, which may be null or a stale value.
+            // returned as it is, which may be null.
             if (engine.ExecuteInstrumentProcedure(procedure))
             {
                 // The wait runs on a pool thread so the caller is not blocked. After the 5 second

@@ -10,10 +10,9 @@ namespace Brimerel.MIP.Platform.Domain
 
         public static bool operator ==(PowerSave powerSaveA, PowerSave powerSaveB)
         {
-            // Null on either side compares as not equal, so even two nulls are not equal through
-            // ==.
+            // Two nulls are equal; null and a set value are not.
             if ((object)powerSaveA == null || (object)powerSaveB == null)
-                return false;
+                return (object)powerSaveA == (object)powerSaveB;
 
             return powerSaveA.Mode == powerSaveB.Mode
                 && powerSaveA.UiDelay == powerSaveB.UiDelay;
@@ -22,10 +21,9 @@ namespace Brimerel.MIP.Platform.Domain
 
         public static bool operator !=(PowerSave powerSaveA, PowerSave powerSaveB)
         {
-            // A null left operand makes != false whatever the right side is, so == and != can both
-            // be false.
+            // A null left operand differs only from a set right operand, the opposite of ==.
             if ((object)powerSaveA == null)
-                return false;
+                return (object)powerSaveB != null;
 
             if ((object)powerSaveB == null)
                 return true;
@@ -36,19 +34,17 @@ namespace Brimerel.MIP.Platform.Domain
         }
 
         /// <summary>
-        /// Hash stays reference-based while Equals compares Mode and UiDelay, so equal instances
-        /// can hash differently.
+        /// Hash of Mode and UiDelay, the values Equals compares, so equal instances hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Mode.GetHashCode() ^ UiDelay.GetHashCode();
         }
 
         public override bool Equals(object obj)
         {
             var objAsPowerSave = obj as PowerSave;
-            // The == operator returns false whenever an operand is null, so this check never
-            // returns true, even when obj is null or not a PowerSave.
+            // Null, or an object that is not a PowerSave, is not equal.
             if (objAsPowerSave == default(PowerSave))
             {
                 return false;

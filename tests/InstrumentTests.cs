@@ -184,6 +184,8 @@ namespace Brimerel.MIP.Platform.Domain.Tests
 
             instrument.InstrumentModules[1].TipType = null;
             Assert.ThrowsAny<Exception>(() => instrument.GetDispenserParameters().ToList());
+            instrument.InstrumentModules[0].MeasurementTechnologyTypes |= MeasurementTechnologyTypes.LuminometricFilter;
+            Assert.Contains("Luminometric", instrument.GetModuleDisplayNames());
         }
 
         [Fact]
@@ -228,7 +230,8 @@ namespace Brimerel.MIP.Platform.Domain.Tests
                 });
                 return true;
             });
-            Assert.True((await new InstrumentProcedureExecutor(prime).GetData(completed)).Success);
+            var executor = new InstrumentProcedureExecutor(prime);
+            Assert.True((await executor.GetData(completed)).Success);
             Assert.Equal(InstrumentAsyncProcedures.Prime, completed.Executed.Procedure);
             Assert.Equal(500u, ((PrimeProcedure)completed.Executed).DispenserParameters[1]);
 
@@ -246,13 +249,17 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             Assert.Equal(new[] { "jammed" }, failure.Messages);
 
             var refused = new ScriptedEngine((engine, procedure) => false);
-            Assert.Null(await new InstrumentProcedureExecutor(prime).GetData(refused));
+            Assert.Null(await executor.GetData(refused));
 
             var filters = new DefineFiltersProcedure();
             filters.AddFilter(3, 450, 10, "new", DateTime.UtcNow, FilterContainerType.ExcitationContainer);
             filters.DeleteFilter(3, 10, "old", DateTime.UtcNow, FilterContainerType.ExcitationContainer);
             Assert.Equal(new uint[] { 0, 450 }, filters.GetFilters().Select(f => f.Wavelength).ToArray());
             Assert.Equal(InstrumentAsyncProcedures.DefineFilters, filters.Procedure);
+
+            var powerSave = new ExtraDataUpdateProcedure(null).PowerSave;
+            Assert.True(powerSave == null);
+            Assert.True(powerSave != new PowerSave());
         }
 
         [Fact]
@@ -268,7 +275,9 @@ namespace Brimerel.MIP.Platform.Domain.Tests
                 });
                 return true;
             });
-            Assert.Equal(37.5, (await new TemperatureInstrumentQuery(PlateTemplateType.MicroPlate).GetData(engine)).Data);
+            var query = new TemperatureInstrumentQuery(PlateTemplateType.MicroPlate);
+            Assert.Equal(37.5, (await query.GetData(engine)).Data);
+            Assert.Null(await query.GetData(new ScriptedEngine((e, procedure) => false)));
             Assert.Equal(25.0, (await new TemperatureInstrumentQuery(PlateTemplateType.Cuvette).GetData(engine)).Data);
             Assert.Equal(InstrumentAsyncProcedures.GetTemperature, engine.Executed.Procedure);
         }

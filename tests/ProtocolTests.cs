@@ -207,6 +207,8 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             Assert.Equal(new[] { StepType.KineticReduction, StepType.ParallelLineAnalysis, StepType.BasicCalculation }, results.GetRootStepTypes().ToArray());
             session.Instrument.InstrumentModules[0].MeasurementTechnologyTypes |= MeasurementTechnologyTypes.PhotometricMonochromator;
             Assert.Contains(StepType.SpectralReduction, new ResultRules(session).GetRootStepTypes());
+            session.Instrument.InstrumentModules[0].MeasurementTechnologyTypes |= MeasurementTechnologyTypes.FPolarisationExcitationFilter;
+            Assert.Contains(StepType.FluorometricFilterMeasurement, new ProtocolRules(session).GetAvailableStepTypes());
         }
 
         [Fact]

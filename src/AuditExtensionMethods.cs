@@ -55,11 +55,12 @@ namespace Brimerel.MIP.Platform.Domain
         {
             // Each part is formatted on its own and then joined. For a DateTime of 5 March 2021,
             // 14:07:09 in a +01:00 zone this gives "2021-03-05T14:07:09+01:00", since "zzz" adds
-            // the offset straight after the seconds. The date and time parts use the current
-            // culture's calendar.
+            // the offset straight after the seconds. The parts use the invariant culture's
+            // Gregorian calendar.
+            var c = System.Globalization.CultureInfo.InvariantCulture;
             return string.Format("{0}-{1}-{2}T{3}:{4}:{5}", 
-                dt.ToString("yyyy"), dt.ToString("MM"), dt.ToString("dd"),
-                dt.ToString("HH"), dt.ToString("mm"), dt.ToString("sszzz"));
+                dt.ToString("yyyy", c), dt.ToString("MM", c), dt.ToString("dd", c),
+                dt.ToString("HH", c), dt.ToString("mm", c), dt.ToString("sszzz", c));
         }
 
         /// <summary>
@@ -72,9 +73,10 @@ namespace Brimerel.MIP.Platform.Domain
             // The value is not converted to UTC here; "Z" is only appended, so a local DateTime
             // passed in is labelled UTC incorrectly. The same 14:07:09 would give
             // "2021-03-05T14:07:09Z".
-            return string.Format("{0}-{1}-{2}T{3}:{4}:{5}Z", dt.ToString("yyyy"),
-                dt.ToString("MM"), dt.ToString("dd"), dt.ToString("HH"),
-                dt.ToString("mm"), dt.ToString("ss"));
+            var c = System.Globalization.CultureInfo.InvariantCulture;
+            return string.Format("{0}-{1}-{2}T{3}:{4}:{5}Z", dt.ToString("yyyy", c),
+                dt.ToString("MM", c), dt.ToString("dd", c), dt.ToString("HH", c),
+                dt.ToString("mm", c), dt.ToString("ss", c));
         }
     }
 }

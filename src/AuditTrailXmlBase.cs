@@ -310,9 +310,9 @@ namespace Brimerel.MIP.Platform.Domain
 				_xmlWriter.WriteNode(reader, true);
 				return true;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				Console.WriteLine(@"Got out of memory error, canceling AuditTrail xml write!");
+				Console.WriteLine(@"Canceling AuditTrail xml write: " + ex.Message);
 				return false;
 			}
 		}

@@ -35,7 +35,7 @@ namespace Brimerel.MIP.Platform.Domain
 
         public override string ToString()
         {
-            return Value == null ? "null" : Value.ToString();
+            return Value == null ? "null" : BitConverter.ToString(Value);
         }
 
 

@@ -358,9 +358,8 @@ namespace Brimerel.MIP.Platform.Domain
                 {
                     if (wells[j, i] != null)
                     {
-                        // Replicate is not null-checked here, unlike the overload with the extra
-                        // grid.
-                        Sample s = wells[j, i].Replicate.GetReaderSample();
+                        // A well without a replicate shows as having no reader sample.
+                        Sample s = wells[j, i].Replicate?.GetReaderSample();
                         if (s != null)
                         {
                             builder.Append(FormatCell(s.SampleType.ToString()));
@@ -381,7 +380,7 @@ namespace Brimerel.MIP.Platform.Domain
                 {
                     if (wells[j, i] != null)
                     {
-                        Sample s = wells[j, i].Replicate.GetReaderSample();
+                        Sample s = wells[j, i].Replicate?.GetReaderSample();
                         if (s != null)
                         {
                             builder.Append(FormatCell(s.Name));

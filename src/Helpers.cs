@@ -15,8 +15,8 @@ namespace Brimerel.MIP.Platform.Domain
 			get
 			{
 				string invalidChars = new string(System.IO.Path.GetInvalidFileNameChars());
-				// Matches 1 to 255 characters, none of them invalid in a file name.
-				return "[^" + invalidChars + "]" + "{1,255}";
+				// Matches a whole text of 1 to 255 characters, none of them invalid in a file name.
+				return "^[^" + System.Text.RegularExpressions.Regex.Escape(invalidChars) + "]" + "{1,255}$";
 			}
 		}
 
@@ -426,9 +426,9 @@ namespace Brimerel.MIP.Platform.Domain
 				var bits = decimal.GetBits(d);
 				n = bits[3] >> 16;
 				// The scale (digits after the decimal point) sits in bits 16 to 23 of the fourth
-				// element. Each trailing zero in the whole 96-bit mantissa then takes one digit off.
-				// For example, 1.50m has scale 2 and mantissa 150, giving 1.
-				for (var i = new decimal(bits[0], bits[1], bits[2], false, 0); i % 10 == 0; i /= 10)
+				// element. Each trailing zero in the whole 96-bit mantissa then takes one digit off,
+				// down to 0. For example, 1.50m has scale 2 and mantissa 150, giving 1, and 100m gives 0.
+				for (var i = new decimal(bits[0], bits[1], bits[2], false, 0); n > 0 && i % 10 == 0; i /= 10)
 				{
 					n--;
 				}
@@ -574,8 +574,8 @@ namespace Brimerel.MIP.Platform.Domain
 
 			foreach (var p in listProperties)
 			{
-				// A list property holding null is not guarded here, unlike in ReplaceGuidsImp.
-				foreach (var e in (p.GetValue(entity) as IEnumerable<Entity>))
+				// A list property holding null is skipped, as in ReplaceGuidsImp.
+				foreach (var e in (p.GetValue(entity) as IEnumerable<Entity>) ?? Enumerable.Empty<Entity>())
 				{
 					EntityCrawlerImpl(e, visited, entityProperties, entityListProperties);
 				}

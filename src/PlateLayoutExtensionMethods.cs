@@ -17,7 +17,7 @@ namespace Brimerel.MIP.Platform.Domain
         /// <returns>whether this layout contains any cuvettes</returns>
         public static bool IsCuvetteLayout(this PlateLayout layout)
         {
-            return layout.Plates.Any(p => p.PlateTemplate.Type == PlateTemplateType.Cuvette);
+            return layout.Plates.Any(p => p.PlateTemplate != null && p.PlateTemplate.Type == PlateTemplateType.Cuvette);
         }
 
         /// <summary>

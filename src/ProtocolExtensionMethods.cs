@@ -374,7 +374,7 @@ namespace Brimerel.MIP.Platform.Domain
             {
                // The front step is the last matching step seen before the start. The back step is
                // the first match at or after the start. Either one can be null.
-               if (eventFound == false && step.Type == type)
+               if (eventFound == false && step.Id != startStepId && step.Type == type)
                {
                   frontStep = step as ProtocolStep;
                }

@@ -3,8 +3,8 @@ using System;
 namespace Brimerel.MIP.Platform.Domain
 {
 	/// <summary>
-	/// The composites must equal ORs of the single bits: 0x3 = PlateLayout|Protocol, 0x1F = first
-	/// five, 0x3F = all but Settings.
+	/// The composites must equal ORs of the single bits: 0x3 = PlateLayout|Protocol, 0xF = first
+	/// four, 0x3F = all but Settings.
 	/// </summary>
 	[Flags]
 	public enum TrackingLevelFlags
@@ -17,7 +17,7 @@ namespace Brimerel.MIP.Platform.Domain
 		Notes = 0x20,
 		Settings = 0x40,
 		PlateLayoutAndProtocol = 0x3,
-		AllButNotesAndIds = 0x1F,
+		AllButNotesAndIds = 0xF,
 		SessionAll = 0x3F
 	}
 }

@@ -69,6 +69,7 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             var wells = renewed.PlateLayout.Plates[0].Wells.Select(w => w.Id);
             Assert.Empty(wells.Intersect(session.PlateLayout.Plates[0].Wells.Select(w => w.Id)));
             Assert.Equal("S1", renewed.PlateLayout.GetAllSamples()[0].Name);
+            Helpers.EntityCrawler(new Sample { Id = Guid.NewGuid(), Groups = null });
         }
 
         private static ApplicationSettings Settings(string version = "1")

@@ -67,6 +67,9 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             Assert.Same(plate, found);
             Assert.Equal(new WellCoordinate("C4"), new WellCoordinate(topLeft.WellLocationX, topLeft.WellLocationY));
             Assert.Same(sample, layout.GetSample(plate.Id, new WellCoordinate("C4")));
+            Assert.False(layout.IsCuvetteLayout());
+            layout.Plates.Add(new Plate { Id = Guid.NewGuid() });
+            Assert.False(layout.IsCuvetteLayout());
         }
 
         [Fact]
@@ -131,7 +134,8 @@ namespace Brimerel.MIP.Platform.Domain.Tests
         {
             Assert.Equal(1, Helpers.GetNumberOfDigits(1.50m));
             Assert.Equal(0, Helpers.GetNumberOfDigits(4294967296m));
-            Assert.Equal(-10, Helpers.GetNumberOfDigits(10000000000m));
+            Assert.Equal(0, Helpers.GetNumberOfDigits(10000000000m));
+            Assert.Equal(0, Helpers.GetNumberOfDigits(100m));
             Assert.Equal(3, Helpers.GetNumberOfDigits(12345678901.234m));
         }
 

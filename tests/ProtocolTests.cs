@@ -123,6 +123,10 @@ namespace Brimerel.MIP.Platform.Domain.Tests
             var pause = editor.AddStep(StepType.Pause, "Pause");
             Assert.True(editor.MoveStep(pause, Guid.Empty, loop));
             Assert.Equal(new[] { "Loop", "Pause", "Shake" }, Names(session.Protocol));
+            var bracket = session.Protocol.SearchBracket(pause, StepType.Pause);
+            Assert.Null(bracket.Item1);
+            Assert.Equal(pause, bracket.Item2.Id);
+            Assert.Equal(pause, session.Protocol.SearchBracket(shake, StepType.Pause).Item1.Id);
 
             editor.DeleteStep(loop);
             Assert.Equal(new[] { "Pause", "Shake" }, session.Protocol.ProtocolSteps.OrderBy(s => s.OrderNumber).Select(s => s.Name));

@@ -78,8 +78,7 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
         /// </summary>
         public void Dispose()
         {
-            // Stops the file persistor's worker. Saves still queued but not yet picked up may be
-            // lost.
+            // Stops the file persistor's worker, which first writes the last save still queued.
             _filePersistor.Dispose();
         }
 

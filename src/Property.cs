@@ -1,101 +1,218 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 
 namespace Brimerel.MIP.Platform.Domain
 {
     /// <summary>
-    /// Container for a property of an entity to use by the audit trail.
+    /// Virtual container to create entity property
+    /// for the audit trail purposes.
     /// </summary>
-    /// <typeparam name="T">Property type.</typeparam>
-    public abstract class Property<T> : IProperty<T>
+    public static class Property
     {
         /// <summary>
-        /// A name that is null, empty or only whitespace is rejected, so every property written to
-        /// the report has a readable name.
+        /// NULL message to output when the value is null.
         /// </summary>
-        protected Property(string name, T value, bool extract)
+        public const string NullAsString = "null";
+
+        /// <summary>
+        /// Create a value property.
+        /// </summary>
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="name">The property name.</param>
+        /// <param name="value">The property value.</param>
+        /// <returns>The object to use on the audit trail.</returns>
+        public static IProperty Create<T>(string name, T value)
         {
-            if (string.IsNullOrWhiteSpace(name))
+            return new ValueProperty<T>(name, value);
+        }
+
+        /// <summary>
+        /// Create a entity property.
+        /// </summary>
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="name">The property name.</param>
+        /// <param name="value">The property value.</param>
+        /// <param name="extract">A value indicating whether to extract its properties or not.</param>
+        /// <returns>The object to use on the audit trail.</returns>
+        public static IProperty Create<T>(string name, T value, bool extract)
+            where T: Entity, IExtendedEntity<T>
+        {
+            return new EntityProperty<T>(name, value, extract);
+        }
+
+        /// <summary>
+        /// Create a entity list property.
+        /// </summary>
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="name">The property name.</param>
+        /// <param name="value">The property value.</param>
+        /// <param name="extract">A value indicating whether to extract its properties or not.</param>
+        /// <returns>The object to use on the audit trail.</returns>
+        public static IProperty Create<T>(string name, List<T> value, bool extract)
+            where T: Entity, IExtendedEntity<T>
+        {
+            var newList = new List<EntityListItemProperty<T>>();
+            foreach (var item in value)
             {
-                throw new ArgumentNullException("name");
+                newList.Add(new EntityListItemProperty<T>(name, item, extract));
             }
 
-            Name = name;
-            Extract = extract;
-            // This is taken from the generic argument rather than from the runtime value, so it is
-            // still set when the value is null.
-            ValueType = typeof (T);
-            Value = value;
+            return new EntityListProperty<T>(name, newList, extract);
         }
 
         /// <summary>
-        /// Gets the property name.
+        /// Create a entity list property that extracts its entities.
         /// </summary>
-        public string Name
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="name">The property name.</param>
+        /// <param name="value">The property value.</param>
+        /// <returns>The object to use on the audit trail.</returns>
+        public static IProperty Create<T>(string name, List<T> value)
+            where T: Entity, IExtendedEntity<T>
         {
-            get;
-            private set;
+            return Create(name, value, true);
         }
 
+
+
         /// <summary>
-        /// Gets a value indicating whether it represents a collection or entity that must be extracted or not.
+        /// Translate an entity to a string.
         /// </summary>
-        public bool Extract
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="entity">The entity to translate.</param>
+        /// <returns>The written string.</returns>
+        public static string EntityAsString<T>(T entity)
+            where T: Entity, IExtendedEntity<T>
         {
-            get;
-            private set;
+            // Example output: {Sample, id=5, name=A}. The doubled braces produce literal braces.
+            return entity == null 
+                ? NullAsString 
+                : string.Format("{{{0}, id={1}, name={2}}}", typeof(T).Name, entity.Id, entity.Name);
         }
-        
+
         /// <summary>
-        /// Gets the property type.
+        /// Translate an entity list to a string.
         /// </summary>
-        public Type ValueType
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="entities">The entities to translate.</param>
+        /// <returns>The written string.</returns>
+        public static string EntityListAsString<T>(IList<T> entities)
+            where T: Entity, IExtendedEntity<T>
         {
-            get;
-            private set;
+            // Each entry gets a leading semicolon, so two entities give ";{..};{..}".
+            return entities == null 
+                ? NullAsString 
+                : entities.Aggregate(string.Empty, (current, entity) => current + (";" + EntityAsString(entity)));
         }
 
+
+
         /// <summary>
-        /// Gets the property value.
+        /// Convert a value to a string.
         /// </summary>
-        public T Value
+        /// <typeparam name="T">The value type.</typeparam>
+        /// <param name="value">The value dummy object.</param>
+        /// <returns>String representing the value.</returns>
+        public static string ValueAsString<T>(T value)
         {
-            get;
-            private set;
+            var type = typeof(T);
+            // Nullable and plain DateTime values are formatted with the audit time format rather
+            // than the current culture.
+            if (typeof(DateTime?) == type)
+            {
+                var currentTime = (DateTime?)(object)value;
+                return !currentTime.HasValue ? NullAsString : AuditTrailXmlBase.AuditTimeString(currentTime.Value);
+            }
+
+            if (typeof(DateTime) == type)
+            {
+                return AuditTrailXmlBase.AuditTimeString((DateTime)(object)value);
+            }
+            
+            // Other values use the invariant culture, so a decimal 1.5 is written as "1.5" on any
+            // machine.
+            return value == null 
+                ? NullAsString 
+                : string.Format(CultureInfo.InvariantCulture, "{0}", value);
         }
 
+
+
         /// <summary>
-        /// Gets the property value as a string.
+        /// Counts recursively the entity and all its extractable entities.
         /// </summary>
-        public string ValueAsString
+        /// <param name="entity">The entity, where is the container.</param>
+        /// <param name="typeCounts">Collection to get the entity type counter. Optional.</param>
+        /// <returns>The quantity of extracted entities.</returns>
+        public static int RecursiveExtractedEntityCount(IExtendedEntity entity, IDictionary<Type, int> typeCounts = null)
         {
-            get { return ConverToString(Value); }
+            // Counts the entity itself as 1, plus every entity reachable through properties marked
+            // for extraction. For example, a parent with two extracted children gives 3.
+            if (entity == null)
+            {
+                return 0;
+            }
+
+            int count = 1;
+            // A null counter dictionary is allowed here. AddTypeToCounter then does nothing and
+            // only the total is returned.
+            AddTypeToCounter(typeCounts, entity.GetType(), 1);
+
+            var properties = entity.Extract();
+            foreach (var subProperty in properties.Where(p => p.Extract))
+            {
+                switch (subProperty.PropertyType)
+                {
+                    case PropertyType.Entity:
+                        {
+                            var entityValue = subProperty as IEntityProperty;
+                            if (entityValue != null)
+                            {
+                                count += RecursiveExtractedEntityCount(entityValue.EntityValue, typeCounts);
+                            }
+                        }
+                        break;
+                    case PropertyType.EntityList:
+                        {
+                            var entityValue = subProperty as IEntityListProperty;
+                            if (entityValue != null)
+                            {
+                                foreach (var item in entityValue.EntityProperties)
+                                {
+                                    count += RecursiveExtractedEntityCount(item.EntityValue, typeCounts);
+                                }
+                            }
+                        }
+                        break;
+                }
+            }
+
+            return count;
         }
 
-
-
         /// <summary>
-        /// Gets the property type.
+        /// Add a type count to the collection.
         /// </summary>
-        public abstract PropertyType PropertyType { get; }
-
-
-
-        /// <summary>
-        /// Converts the property value to a string.
-        /// </summary>
-        /// <param name="value">the value to convert.</param>
-        /// <returns>The converted value.</returns>
-        protected virtual string ConverToString(T value)
+        /// <param name="typeCounts">The collection to add the type occurrences.</param>
+        /// <param name="type">The type.</param>
+        /// <param name="count">The count to add.</param>
+        public static void AddTypeToCounter(IDictionary<Type, int> typeCounts, Type type, int count)
         {
-            return Property.ValueAsString(value);
+            // Adds the count to an existing entry or creates a new one. A null dictionary is
+            // ignored.
+            if (typeCounts != null)
+            {
+                if (typeCounts.ContainsKey(type))
+                {
+                    typeCounts[type] += count;
+                }
+                else
+                {
+                    typeCounts.Add(type, count);
+                }
+            }
         }
-
-
-
-        /// <summary>
-        /// Exports the property to the report document.
-        /// </summary>
-        /// <param name="document">The report document.</param>
-        public abstract void ExportContent(AuditTrailXmlDocument document);
     }
 }

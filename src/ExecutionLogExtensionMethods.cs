@@ -12,22 +12,20 @@ namespace Brimerel.MIP.Platform.Domain
         /// Fills the display fields TimeStamp, Event and Info of a log entry from the session it
         /// belongs to.
         /// </summary>
-        public static void FillViewData(this ExecutionLog log, Session session, IInsturmentCapability cab)
+        public static void FillViewData(this ExecutionLog log, Session session, IInsturmentCapability capability)
         {
             // An empty StepId means the entry is not tied to a step, so no step lookup is made.
             var step = log.StepId != Guid.Empty ? session.Protocol.GetStep(log.StepId) : null;
             // Entry time is converted to local time and formatted with the current culture's
             // general date/time pattern.
-            string timestamp = string.Format(CultureInfo.CurrentCulture, "{0:G}", log.EntryTime.ToLocalTime());
-            
-            log.TimeStamp = timestamp;
+            log.TimeStamp = string.Format(CultureInfo.CurrentCulture, "{0:G}", log.EntryTime.ToLocalTime());
             log.Event = GetEventText((MessageType)log.MessageType, step == null ? string.Empty : step.Name, session.Name, (Severity)log.Severity);
 
             // Any parse failure in the info text falls back to the raw message, so one malformed
             // entry never stops the log from rendering.
             try
             {
-                log.Info = GetInfoText((MessageType)log.MessageType, log.Message, (Severity)log.Severity, session.PlateLayout.IsCuvetteLayout(), cab);
+                log.Info = GetInfoText((MessageType)log.MessageType, log.Message, (Severity)log.Severity, session.PlateLayout.IsCuvetteLayout(), capability);
             }
             catch (Exception)
             {
@@ -91,7 +89,7 @@ namespace Brimerel.MIP.Platform.Domain
         /// <summary>
         /// Reformats the message per type; for Info severity the parsed text is returned as is.
         /// </summary>
-        private static string GetInfoText(MessageType messageType, string message, Severity severity, bool isCuvette, IInsturmentCapability cab)
+        private static string GetInfoText(MessageType messageType, string message, Severity severity, bool isCuvette, IInsturmentCapability capability)
         {
             string info = string.IsNullOrEmpty(message) ? string.Empty : message.Trim(new char[] { '\n', '\r' });
 
@@ -100,8 +98,7 @@ namespace Brimerel.MIP.Platform.Domain
                 case MessageType.Temperature:
                     // Temperature returns directly, so its warning becomes a suffix on the value
                     // rather than going through the error code lookup.
-                    info = ParseTemperature(info, severity > 0, isCuvette);
-                    return info;
+                    return ParseTemperature(info, severity > 0, isCuvette);
                 case MessageType.IterationChanged:
                 case MessageType.BlockChanged:
                     info = ParseIterationMessage(info);
@@ -119,7 +116,7 @@ namespace Brimerel.MIP.Platform.Domain
             if (severity > 0)
             {
                 int errorcode = Convert.ToInt32(info);
-                info = cab.GetErrorMessage(errorcode, severity == Severity.Error, severity == Severity.Warning, true);
+                info = capability.GetErrorMessage(errorcode, severity == Severity.Error, severity == Severity.Warning, true);
             }
 
             return info;
@@ -182,16 +179,16 @@ namespace Brimerel.MIP.Platform.Domain
         {
             try
             {
-                var strn = msg.Split(' ');
-                string numberString = strn[2];
-                string numberString2 = strn[0];
-                string numberString3 = strn[1];
+                var fields = msg.Split(' ');
+                string methodString = fields[2];
+                string firstField = fields[0];
+                string secondField = fields[1];
 
-                int number = 0;
-                if (int.TryParse(numberString, out number))
+                int methodNumber = 0;
+                if (int.TryParse(methodString, out methodNumber))
                 {
-                    var re = (MeasureMethod)(number);
-                    return string.Format("{0} {1} {2}", LocalizeMeasurementSuperTechnologyType(ExtensionMethods.GetSuperType(re)), numberString2, numberString3);
+                    var method = (MeasureMethod)methodNumber;
+                    return string.Format("{0} {1} {2}", LocalizeMeasurementSuperTechnologyType(ExtensionMethods.GetSuperType(method)), firstField, secondField);
                 }
 
                 // A non-numeric third field leaves the message unchanged; too few fields also
@@ -236,34 +233,34 @@ namespace Brimerel.MIP.Platform.Domain
         {
             try
             {
-                var strn = msg.Split(' ');
-                string numberString = strn[0];
-                string numberString2 = strn[1];
-                string outputStr = string.Empty, outputStr2 = string.Empty;
+                var fields = msg.Split(' ');
+                string oxygenString = fields[0];
+                string carbonDioxideString = fields[1];
+                string oxygenText = string.Empty, carbonDioxideText = string.Empty;
 
-                if (numberString == "-")
+                if (oxygenString == "-")
                 {
-                    outputStr = "N/A";
+                    oxygenText = "N/A";
                 }
                 else
                 {
-                    double number = Convert.ToDouble(numberString, CultureInfo.InvariantCulture);
+                    double oxygen = Convert.ToDouble(oxygenString, CultureInfo.InvariantCulture);
                     // Output uses the current culture, so the decimal separator can differ from
                     // the input.
-                    outputStr = string.Format("{0:N1}%", number);
+                    oxygenText = string.Format("{0:N1}%", oxygen);
                 }
 
-                if (numberString2 == "-")
+                if (carbonDioxideString == "-")
                 {
-                    outputStr2 = "N/A";
+                    carbonDioxideText = "N/A";
                 }
                 else
                 {
-                    double number2 = Convert.ToDouble(numberString2, CultureInfo.InvariantCulture);
-                    outputStr2 = string.Format("{0:N1}%", number2);
+                    double carbonDioxide = Convert.ToDouble(carbonDioxideString, CultureInfo.InvariantCulture);
+                    carbonDioxideText = string.Format("{0:N1}%", carbonDioxide);
                 }
 
-                return string.Format("O₂: {0}, CO₂ {1}", outputStr, outputStr2);
+                return string.Format("O₂: {0}, CO₂ {1}", oxygenText, carbonDioxideText);
             }
             catch (Exception)
             {
@@ -278,22 +275,22 @@ namespace Brimerel.MIP.Platform.Domain
         /// </summary>
         private static string ParseTemperature(string msg, bool isWarning, bool isCuvette)
         {
-            string[] strs = msg.Split(' ');
-            string temp = string.Empty;
+            string[] fields = msg.Split(' ');
+            string temperatureString = string.Empty;
 
             if (isCuvette)
             {
-                temp = strs.Skip(1).First();
+                temperatureString = fields.Skip(1).First();
             }
             else
             {
-                temp = strs.First();
+                temperatureString = fields.First();
             }
 
-            double temperaure = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+            double temperature = Convert.ToDouble(temperatureString, CultureInfo.InvariantCulture);
 
             // N1 rounds to one decimal, e.g. "37.04" becomes "37.0°C".
-            msg = temperaure.ToString("N1") + "°C";
+            msg = temperature.ToString("N1") + "°C";
             if (isWarning)
             {
                 msg = string.Format("{0} ({1})", msg, Resources.Platform_Domain.RunlogData_SensorOutOfRange);
@@ -307,9 +304,9 @@ namespace Brimerel.MIP.Platform.Domain
         /// </summary>
         private static string ParseIterationMessage(string msg)
         {
-            string[] blockmsgs = msg.Split(' ');
-            string action = blockmsgs.Skip(1).First();
-            string loopcount = blockmsgs.Skip(3).First();
+            string[] fields = msg.Split(' ');
+            string action = fields.Skip(1).First();
+            string loopcount = fields.Skip(3).First();
             string formatstring = string.Empty;
 
             if (msg.Contains("TimeLeft"))

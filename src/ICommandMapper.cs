@@ -7,7 +7,7 @@ namespace Brimerel.MIP.Platform.Domain
     /// </summary>
     public interface ICommandMapper
     {
-        #region Communcation
+        #region Communication
 
         /// <summary>
         /// Creates the connect action if the protocol specific implementation requires one. 
@@ -87,18 +87,18 @@ namespace Brimerel.MIP.Platform.Domain
         #region Responses
 
         /// <summary>
-        /// Parases the protocl specific response to IResponse.
+        /// Parses the protocol specific response to IResponse.
         /// </summary>
-        /// <param name="respose">The respose.</param>
+        /// <param name="response">The response.</param>
         /// <returns>An IResponse with all the code-relevant Information</returns>
-        IResponse ParseResponse(string respose);
+        IResponse ParseResponse(string response);
 
         /// <summary>
-        /// Parases the protocl specific response to IResponse collection.
+        /// Parses the protocol specific response to IResponse collection.
         /// </summary>
-        /// <param name="respose">The respose.</param>
+        /// <param name="response">The response.</param>
         /// <returns>Am IResponse with all the code-relevant Information</returns>
-        Queue<IResponse> ParseResponses(string respose);
+        Queue<IResponse> ParseResponses(string response);
 
         #endregion
 
@@ -107,9 +107,9 @@ namespace Brimerel.MIP.Platform.Domain
         /// <summary>
         /// Gets the command list needed for instrument procedure.
         /// </summary>
-        /// <param name="prodecure">The prodecure.</param>
+        /// <param name="procedure">The procedure.</param>
         /// <returns>commands needed for instrument procedure</returns>
-        Queue<IInstrumentCommand> ExecuteInstrumentProcedure(IInstrumentProcedure prodecure);
+        Queue<IInstrumentCommand> ExecuteInstrumentProcedure(IInstrumentProcedure procedure);
 
         #endregion
 

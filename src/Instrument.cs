@@ -160,11 +160,11 @@ namespace Brimerel.MIP.Platform.Domain
             // Only these product ids can ever report a dispenser. Every other instrument type
             // returns false without reading the modules. InstrumentType must be set before this is
             // called.
-            if (InstrumentType.ProductId == 3001 ||
-                InstrumentType.ProductId == 3020 ||
-                InstrumentType.ProductId == 3233 ||
-                InstrumentType.ProductId == 374 ||
-                InstrumentType.ProductId == 392)
+            if (InstrumentType.ProductId == InstrumentIdentification.VARIOSKAN_PID ||
+                InstrumentType.ProductId == InstrumentIdentification.VARIOSKANLUX_PID ||
+                InstrumentType.ProductId == InstrumentIdentification.ASCENTBASE_PID ||
+                InstrumentType.ProductId == InstrumentIdentification.FLUOROSKAN_PID ||
+                InstrumentType.ProductId == InstrumentIdentification.LUMINOSKAN_PID)
             {
                 // Lock the info settings (and wait till it is unlocked if already setting)
                 if (!WaitConfigLock())
@@ -177,8 +177,7 @@ namespace Brimerel.MIP.Platform.Domain
                 try
                 {
                     // Any single Dispenser module is enough. An empty module list gives false.
-                    var c = InstrumentModules.Any(m => m.InstrumentModuleType == InstrumentModuleType.Dispenser);
-                    return c;
+                    return InstrumentModules.Any(m => m.InstrumentModuleType == InstrumentModuleType.Dispenser);
                 }
                 finally
                 {

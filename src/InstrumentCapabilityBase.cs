@@ -206,16 +206,7 @@ namespace Brimerel.MIP.Platform.Domain
         /// </summary>
         public virtual bool GetDispenserPositionLabels(out string f1, out string l1, out string l2)
         {
-            string f1value = null;
-            string l1value = null;
-            string l2value = null;
-            // Out parameters must be assigned before any return, hence this assignment ahead of
-            // the copies below.
             f1 = l1 = l2 = null;
-
-            f1 = f1value;
-            l1 = l1value;
-            l2 = l2value;
 
             return false;
         }

@@ -722,9 +722,9 @@ namespace Brimerel.MIP.Platform.Domain
         private static IEnumerable<StepType> GetSupportedMeasurementSteps(MeasurementTechnologyTypes technologyTypes, OpticsType? preferredOptics)
         {
             var steps = new HashSet<StepType>();
-            var measurementTechnologiesTypes = GetMeasurementTechnologyInfo(technologyTypes);
+            var technologyItems = GetMeasurementTechnologyInfo(technologyTypes);
 
-            var measurementTechnologies = GetSupportedMeasurementTechnologies(measurementTechnologiesTypes);
+            var measurementTechnologies = GetSupportedMeasurementTechnologies(technologyItems);
 
             foreach (var technologyInfo in measurementTechnologies)
             {
@@ -777,7 +777,7 @@ namespace Brimerel.MIP.Platform.Domain
         {
             // Null here means "emit steps for every available optics". A preference that the
             // technology cannot meet falls back to null.
-            OpticsType? preferedOptics = SelectPreferredOpticsType(technologyInfo, preferredOptics);
+            OpticsType? selectedOptics = SelectPreferredOpticsType(technologyInfo, preferredOptics);
 
             List<StepType> stepTypes = new List<StepType>();
 
@@ -786,14 +786,12 @@ namespace Brimerel.MIP.Platform.Domain
                 // If we have an explicitly preferred optics mode and it's not
                 // the one we're examining, we omit the step for this optics
                 // mode. 
-                if (!preferedOptics.HasValue || preferedOptics == OpticsType.Monochromator)
+                if (!selectedOptics.HasValue || selectedOptics == OpticsType.Monochromator)
                 {
-                    StepType step = GetMeasurementStepType(technologyInfo.TechnologyType, OpticsType.Monochromator);
-                    stepTypes.Add(step);
+                    stepTypes.Add(GetMeasurementStepType(technologyInfo.TechnologyType, OpticsType.Monochromator));
                 }
 
-                StepType spectrumStep = GetSpectrumMeasurementStepType(technologyInfo.TechnologyType);
-                stepTypes.Add(spectrumStep);
+                stepTypes.Add(GetSpectrumMeasurementStepType(technologyInfo.TechnologyType));
 
                 if (technologyInfo.TechnologyType == MeasurementSuperTechnologyType.Photometric)
                 {
@@ -806,10 +804,9 @@ namespace Brimerel.MIP.Platform.Domain
                 // If we have an explicitly preferred optics mode and it's not
                 // the one we're examining, we omit the step for this optics
                 // mode. 
-                if (!preferedOptics.HasValue || preferedOptics == OpticsType.Filter)
+                if (!selectedOptics.HasValue || selectedOptics == OpticsType.Filter)
                 {
-                    StepType step = GetMeasurementStepType(technologyInfo.TechnologyType, OpticsType.Filter);
-                    stepTypes.Add(step);
+                    stepTypes.Add(GetMeasurementStepType(technologyInfo.TechnologyType, OpticsType.Filter));
                 }
             }
 

@@ -19,7 +19,7 @@ namespace Brimerel.MIP.Platform.Domain
         public static readonly Guid LUMINOSKAN_ID = new Guid("ACF2566D-F7D1-4378-B22B-94F87F138919");
         public static readonly Guid VARIOSKAN_FLASH_ID = new Guid("6D06914A-F8AA-454A-B98C-B74ECFCD02FC");
         public static readonly Guid FLUOROSKAN_FL_ID = new Guid("2561BCE9-76F7-4317-9796-FAFE8C91BC75");
-        #endregion;
+        #endregion
 
         /// <summary>
         /// A new list is built on every access, so callers may change it without affecting later
@@ -32,19 +32,19 @@ namespace Brimerel.MIP.Platform.Domain
                 return new List<InstrumentType>()
                {
                    new InstrumentType()
-                   {Id = MULTISKAN_GO_ID, Name = "Multiskan GO", Category = "Reader", ProductId = 1510, Identifier = MULTISKANGO_IDENTIFIER, Description = "Multiskan GO"},
+                   {Id = MULTISKAN_GO_ID, Name = "Multiskan GO", Category = "Reader", ProductId = MULTISKANGO_PID, Identifier = MULTISKANGO_IDENTIFIER, Description = "Multiskan GO"},
                    new InstrumentType()
-                   {Id = MULTISKAN_SKY_ID, Name = "Multiskan Sky", Category = "Reader", ProductId = 1530, Identifier = MULTISKANSKY_IDENTIFIER, Description = "Multiskan Sky"},
+                   {Id = MULTISKAN_SKY_ID, Name = "Multiskan Sky", Category = "Reader", ProductId = MULTISKANSKY_PID, Identifier = MULTISKANSKY_IDENTIFIER, Description = "Multiskan Sky"},
                    new InstrumentType()
-                   {Id = VARIOSKAN_LUX_ID, Name = "Varioskan LUX", Category = "Reader", ProductId = 3020, Identifier = VARIOSKANLUX_IDENTIFIER, Description = "Varioskan LUX"},
+                   {Id = VARIOSKAN_LUX_ID, Name = "Varioskan LUX", Category = "Reader", ProductId = VARIOSKANLUX_PID, Identifier = VARIOSKANLUX_IDENTIFIER, Description = "Varioskan LUX"},
                    new InstrumentType()
                    {Id = FLUOROSKAN_ID, Name = FLUOROSKAN_IDENTIFIER, Category = "Reader", ProductId = FLUOROSKAN_PID, Identifier = FLUOROSKAN_IDENTIFIER, Description = FLUOROSKAN_IDENTIFIER},
                    new InstrumentType()
                    {Id = LUMINOSKAN_ID, Name = LUMINOSKAN_IDENTIFIER, Category = "Reader", ProductId = LUMINOSKAN_PID, Identifier = LUMINOSKAN_IDENTIFIER, Description = LUMINOSKAN_IDENTIFIER},
                    new InstrumentType()
-                   {Id = MULTISKAN_FC_ID, Name = "Multiskan FC", Category = "Reader", ProductId = 357, Identifier = MULTISKANFC_IDENTIFIER, Description = "Multiskan FC"},
+                   {Id = MULTISKAN_FC_ID, Name = "Multiskan FC", Category = "Reader", ProductId = MULTISKANFC_PID, Identifier = MULTISKANFC_IDENTIFIER, Description = "Multiskan FC"},
                    new InstrumentType()
-                   {Id = FLUOROSKAN_FL_ID, Name = "Fluoroskan FL", Category = "Reader", ProductId = 374, Identifier = FLUOROSKANFL_IDENTIFIER, Description = "Fluoroskan FL"}
+                   {Id = FLUOROSKAN_FL_ID, Name = "Fluoroskan FL", Category = "Reader", ProductId = FLUOROSKAN_PID, Identifier = FLUOROSKANFL_IDENTIFIER, Description = "Fluoroskan FL"}
                };
             }
         }

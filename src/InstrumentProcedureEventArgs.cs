@@ -25,14 +25,14 @@ namespace Brimerel.MIP.Platform.Domain
         }
 
         public InstrumentProcedureEventArgs(string serial, InstrumentAsyncProcedures procedure,
-            InstrumentProcedureStatus status, bool isError, IEnumerable<int> completioStatusCodes, 
+            InstrumentProcedureStatus status, bool isError, IEnumerable<int> completionStatusCodes, 
             IEnumerable<String>messages, IList<ReportData> reportDatas )
         {
             SerialNumber = serial;
             Procedure = procedure;
             Status = status;
             IsError = isError;
-            CompletionStatusCodes = completioStatusCodes;
+            CompletionStatusCodes = completionStatusCodes;
             Messages = messages;
             ReportDatas = reportDatas;
         }

@@ -497,9 +497,9 @@ namespace Brimerel.MIP.Platform.Domain
         /// </summary>
         IEnumerable<PlateTemplate> GetSelectablePlateTemplates(IEnumerable<PlateTemplate> plateTemplates);
         /// <summary>
-        /// Chooses from the selectable list, with defaulTemplate as the fallback.
+        /// Chooses from the selectable list, with defaultTemplate as the fallback.
         /// </summary>
-        PlateTemplate GetSelectableCurrentTemplate(PlateTemplate defaulTemplate, IEnumerable<PlateTemplate> selectablePlateTemplate);
+        PlateTemplate GetSelectableCurrentTemplate(PlateTemplate defaultTemplate, IEnumerable<PlateTemplate> selectablePlateTemplate);
         /// <summary>
         /// Well at the top-left corner of the sample's area.
         /// </summary>

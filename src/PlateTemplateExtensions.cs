@@ -208,8 +208,8 @@ namespace Brimerel.MIP.Platform.Domain
         {
             switch (productId)
             {
-                case 374:
-                case 392:
+                case InstrumentIdentification.FLUOROSKAN_PID:
+                case InstrumentIdentification.LUMINOSKAN_PID:
                     // For these two product ids, a cuvette is not handled and throws below. Under
                     // any other product id a cuvette returns 0.
                     switch (template.Type)

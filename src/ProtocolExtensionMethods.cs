@@ -191,9 +191,9 @@ namespace Brimerel.MIP.Platform.Domain
       {
          if (step != null)
          {
-            var pars = new List<Step>();
-            protocol.GetChildren(step, pars, true);
-            return pars.Select(p => p.Type);
+            var subtree = new List<Step>();
+            protocol.GetChildren(step, subtree, true);
+            return subtree.Select(p => p.Type);
          }
          return null;
       }
@@ -295,8 +295,8 @@ namespace Brimerel.MIP.Platform.Domain
                var orderNumber = startStep.OrderNumber;
                while (foundStep == null)
                {
-                  var parStepsEnumuration = protocol.ProtocolSteps.Where(p => ((parent == null && p.Parent == parent || parent != null && p.Parent != null && p.Parent.Id == parent.Id) && p.OrderNumber > orderNumber)).OrderBy(o => o.OrderNumber);
-                  foreach (var step in parStepsEnumuration)
+                  var laterSiblings = protocol.ProtocolSteps.Where(p => ((parent == null && p.Parent == parent || parent != null && p.Parent != null && p.Parent.Id == parent.Id) && p.OrderNumber > orderNumber)).OrderBy(o => o.OrderNumber);
+                  foreach (var step in laterSiblings)
                   {
                      if (step.Type == type)
                      {
@@ -500,21 +500,21 @@ namespace Brimerel.MIP.Platform.Domain
          {
             // Remove the children
             var parent = step.Parent;
-            var stepss = new List<Step>();
-            stepss.Add(step);
+            var branch = new List<Step>();
+            branch.Add(step);
             // The step itself is in the list first, followed by its whole subtree, including
             // result steps, so removing the list deletes the branch with nothing orphaned.
-            protocol.GetChildren(step, stepss, isProtocolStep, true, true);
+            protocol.GetChildren(step, branch, isProtocolStep, true, true);
 
-            foreach (var step2 in stepss)
+            foreach (var branchStep in branch)
             {
-               if (step2.Type.IsProtocolStepType())
+               if (branchStep.Type.IsProtocolStepType())
                {
-                  protocol.ProtocolSteps.Remove((ProtocolStep)step2);
+                  protocol.ProtocolSteps.Remove((ProtocolStep)branchStep);
                }
                else
                {
-                  protocol.ResultSteps.Remove((ResultStep)step2);
+                  protocol.ResultSteps.Remove((ResultStep)branchStep);
                }
             }
 
@@ -872,31 +872,31 @@ namespace Brimerel.MIP.Platform.Domain
       /// </summary>
       private static void GetDispenseStepsSister(Protocol protocol, bool next, ref Step sisterStep, ref bool foundAnotherArea)
       {
-         var step1 = sisterStep;
-         var step2 = sisterStep;
+         var current = sisterStep;
+         var neighbour = sisterStep;
          while (true)
          {
             if (next)
             {
-               step2 = protocol.GetNextStep(step1);
+               neighbour = protocol.GetNextStep(current);
             }
             else
             {
-               step2 = protocol.GetPreviousStep(step1);
+               neighbour = protocol.GetPreviousStep(current);
             }
 
-            if (step2 == null)
+            if (neighbour == null)
             {
                break;
             }
 
-            if (step2.Type == StepType.Area)
+            if (neighbour.Type == StepType.Area)
             {
                foundAnotherArea = true;
-               sisterStep = step2;
+               sisterStep = neighbour;
                break;
             }
-            step1 = step2;
+            current = neighbour;
          }
       }
 

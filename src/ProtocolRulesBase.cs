@@ -254,7 +254,7 @@ namespace Brimerel.MIP.Platform.Domain
                                 updatedLineage.Contains(StepType.Shake) ||
                                 updatedLineage.Contains(StepType.OpenDrawer) ||
                                 updatedLineage.Contains(StepType.CloseDrawer) ||
-                                (updatedLineage.Contains(StepType.Area) && CurrentSession.Instrument.InstrumentType.ProductId != 3020))
+                                (updatedLineage.Contains(StepType.Area) && CurrentSession.Instrument.InstrumentType.ProductId != InstrumentIdentification.VARIOSKANLUX_PID))
                             {
                                 return false;
                             }
@@ -755,7 +755,7 @@ namespace Brimerel.MIP.Platform.Domain
             var originalIsHighSelectable = isHighSelectable;
 
             // For these product ids, this specific plate template loses the high force option.
-            if (productId == 3020 || productId == 374 || productId == 392)
+            if (productId == InstrumentIdentification.VARIOSKANLUX_PID || productId == InstrumentIdentification.FLUOROSKAN_PID || productId == InstrumentIdentification.LUMINOSKAN_PID)
             {
                 if (plateTemplate.Id == Guid.Parse("2FDA4DDB-E42D-4512-B748-C135600E7689"))
                 {
@@ -763,7 +763,7 @@ namespace Brimerel.MIP.Platform.Domain
                 }
             }
 
-            if (productId == 3020 || productId == 374 || productId == 392)
+            if (productId == InstrumentIdentification.VARIOSKANLUX_PID || productId == InstrumentIdentification.FLUOROSKAN_PID || productId == InstrumentIdentification.LUMINOSKAN_PID)
             {
                 // 96 well culture plates and 'u' shaped bottoms   
                 if (plateTemplate.WellBottomShape.HasValue)

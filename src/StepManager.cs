@@ -61,8 +61,7 @@ namespace Brimerel.MIP.Platform.Domain
 
                     var childrenTypes = this.CopiedChildren.Select(c => c.Type);
 
-                    result = this.Rules.CanHaveThisAsChild(parentTypes, this.CopiedStep.Type, childrenTypes);
-                    return result;
+                    return this.Rules.CanHaveThisAsChild(parentTypes, this.CopiedStep.Type, childrenTypes);
                 }
                 return true;
             }
@@ -80,8 +79,7 @@ namespace Brimerel.MIP.Platform.Domain
 
                     var childrenTypes = this.CutChildren.Select(c => c.Type);
 
-                    result = this.Rules.CanHaveThisAsChild(parentTypes, this.CutStep.Type, childrenTypes);
-                    return result;
+                    return this.Rules.CanHaveThisAsChild(parentTypes, this.CutStep.Type, childrenTypes);
                 }
                 return true;
             }

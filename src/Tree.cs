@@ -159,11 +159,11 @@ namespace Brimerel.MIP.Platform.Domain
         /// </summary>
         private static bool GetChilds<T>(Node<T> node, IList<T> nodes, T current) where T : Entity, INode
         {
-            foreach (T res in nodes.Where(f => f.Parent != null && f.Parent.Id == current.Id).OrderBy(x => x.OrderNumber))
+            foreach (T child in nodes.Where(f => f.Parent != null && f.Parent.Id == current.Id).OrderBy(x => x.OrderNumber))
             {
-                Node<T> childNode = new Node<T>(res, node);
+                Node<T> childNode = new Node<T>(child, node);
                 node.Childs.Add(childNode);
-                GetChilds(childNode, nodes, res);
+                GetChilds(childNode, nodes, child);
             }
 
             return false;

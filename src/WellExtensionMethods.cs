@@ -117,10 +117,9 @@ namespace Brimerel.MIP.Platform.Domain
         private static double GetDistanceToTopLeft(Well well)
         {
             // For (3,4) the distance is sqrt(9+16) = 5.
-            double cSquared = well.WellLocationX * well.WellLocationX;
-            double cSquaredY = (well.WellLocationY * well.WellLocationY);
-            var distance = Math.Sqrt(cSquared + cSquaredY);
-            return distance;
+            double xSquared = well.WellLocationX * well.WellLocationX;
+            double ySquared = well.WellLocationY * well.WellLocationY;
+            return Math.Sqrt(xSquared + ySquared);
         }
     }
 }

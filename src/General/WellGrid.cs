@@ -102,10 +102,7 @@ namespace Brimerel.MIP.Platform.Domain.General
             int Y = shiftedRow;
             //filter by circle equation.
             double radius = (GridDimension - 1) / 2d;
-            int tmp3 = X * X;
-            int tmp4 = Y * Y;
-            double tmp5 = radius * radius;
-            return tmp3 + tmp4 <= tmp5;
+            return X * X + Y * Y <= radius * radius;
         }
     }
 }

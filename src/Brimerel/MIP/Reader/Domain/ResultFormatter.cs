@@ -188,8 +188,7 @@ namespace Brimerel.MIP.Reader.Domain
 				// is "23", so the length is 2.
 				var ex = cleantext.IndexOf("E", StringComparison.InvariantCultureIgnoreCase);
 				var point = cleantext.IndexOf(".") + 1;
-				var test1 = cleantext.Substring(point, ex - point);
-				return test1.Length + numberFormat;
+				return cleantext.Substring(point, ex - point).Length + numberFormat;
 
 			}
 		

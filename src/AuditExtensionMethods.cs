@@ -47,11 +47,11 @@ namespace Brimerel.MIP.Platform.Domain
         }
 
         /// <summary>
-        /// Returns a ISO 8610 formatted display of the datetime 
+        /// Returns a ISO 8601 formatted display of the datetime 
         /// </summary>
         /// <param name="dt">>The date to be displayed</param>
         /// <returns>A formatted date, always in 24 hour mode</returns>
-        public static string GetISO8610Format(this DateTime dt)
+        public static string GetISO8601Format(this DateTime dt)
         {
             // Each part is formatted on its own and then joined. For a DateTime of 5 March 2021,
             // 14:07:09 in a +01:00 zone this gives "2021-03-05T14:07:09+01:00", since "zzz" adds
@@ -64,11 +64,11 @@ namespace Brimerel.MIP.Platform.Domain
         }
 
         /// <summary>
-        /// Returns an ISO 8610 formatted display of the datetime with UTC formatting
+        /// Returns an ISO 8601 formatted display of the datetime with UTC formatting
         /// </summary>
         /// <param name="dt">The date to be displayed in UTC time</param>
         /// <returns>A formatted data, always in 24 hour mode, no timezone. Time is assumed to be UTC time</returns>
-        public static string GetISO8610FormatUTC(this DateTime dt)
+        public static string GetISO8601FormatUTC(this DateTime dt)
         {
             // The value is not converted to UTC here; "Z" is only appended, so a local DateTime
             // passed in is labelled UTC incorrectly. The same 14:07:09 would give

@@ -131,7 +131,7 @@ namespace Brimerel.MIP.Platform.Domain
 
 		public static string AuditTimeString(DateTime utcDateTime)
 		{
-			return utcDateTime.ToLocalTime().GetISO8610Format();
+			return utcDateTime.ToLocalTime().GetISO8601Format();
 		}
 
 		public void Open()

@@ -279,7 +279,7 @@ namespace Brimerel.MIP.Platform.Domain
 
         public static byte[] XmlSaveToFileAndHash<T>(this T entity, string filePath, IEnumerable<Type> knownTypes, bool saveHashFile = false)
         {
-            return entity.SaveToFileAndHash(filePath, knownTypes, (olio, types, dcs) => XmlSerialize2Bytes(olio, types), saveHashFile);
+            return entity.SaveToFileAndHash(filePath, knownTypes, (item, types, dcs) => XmlSerialize2Bytes(item, types), saveHashFile);
         }
 
         public static byte[] SaveToFileAndHash<T>(this T entity, string filePath, IEnumerable<Type> knownTypes, Func<T, IEnumerable<Type>, DataContractSerializer, byte[]> serFunc, bool saveHashFile = false, DataContractSerializer dcs = null)
@@ -297,7 +297,7 @@ namespace Brimerel.MIP.Platform.Domain
                 {
                     // The hash goes to a side file with the same name and the .hsx extension,
                     // which the isDde load path reads back.
-                    File.WriteAllBytes(Path.ChangeExtension(filePath, ".hsx"), hash);
+                    File.WriteAllBytes(Path.ChangeExtension(filePath, PlatformCommonConst.HASH_FILE_EXTENSION), hash);
                 }
                 return hash;
             }
@@ -340,7 +340,7 @@ namespace Brimerel.MIP.Platform.Domain
                 // check. A missing .hsx file then makes the read throw.
                 if (isDde)
                 {
-                    hash = File.ReadAllBytes(Path.ChangeExtension(filePath, ".hsx"));
+                    hash = File.ReadAllBytes(Path.ChangeExtension(filePath, PlatformCommonConst.HASH_FILE_EXTENSION));
                 }
                 result = DeSerializeFromStreamAndCheckHash<T>(fs, knownTypes, deserializeFunction, hash, dcs);
             }
@@ -395,7 +395,7 @@ namespace Brimerel.MIP.Platform.Domain
         {
             combinedCrc32 = 0;
             var bytesList = new List<byte[]>();
-            var entryHeader = zFile.Entries.Find(e => e.FileName.Equals("Header.xml", StringComparison.InvariantCultureIgnoreCase));
+            var entryHeader = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_HEADER_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entryHeader == null)
             {
                 return false;
@@ -404,38 +404,38 @@ namespace Brimerel.MIP.Platform.Domain
             // changing the order changes the combined value.
             bytesList.Add(BitConverter.GetBytes(entryHeader.CRC32));
 
-            var entrySession = zFile.Entries.Find(e => e.FileName.Equals("Session.xml", StringComparison.InvariantCultureIgnoreCase));
+            var entrySession = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entrySession == null)
             {
                 return false;
             }
             bytesList.Add(BitConverter.GetBytes(entrySession.CRC32));
 
-            var entryAt = zFile.Entries.Find(e => e.FileName.Equals("AuditTrail.xml", StringComparison.InvariantCultureIgnoreCase));
+            var entryAt = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_AUDIT_TRAIL_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entryAt != null)
             {
                 bytesList.Add(BitConverter.GetBytes(entryAt.CRC32));
             }
 
-            var entrySig = zFile.Entries.Find(e => e.FileName.Equals("Signatures.xml", StringComparison.InvariantCultureIgnoreCase));
+            var entrySig = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_SIGNATURES_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entrySig != null)
             {
                 bytesList.Add(BitConverter.GetBytes(entrySig.CRC32));
             }
 
-            var entryExeLog = zFile.Entries.Find(e => e.FileName.Equals("Execution.log", StringComparison.InvariantCultureIgnoreCase));
+            var entryExeLog = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_LOG_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entryExeLog != null)
             {
                 bytesList.Add(BitConverter.GetBytes(entryExeLog.CRC32));
             }
 
-            var entryMeas = zFile.Entries.Find(e => e.FileName.Equals("Measurements.data", StringComparison.InvariantCultureIgnoreCase));
+            var entryMeas = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_MEASUREMENTS_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entryMeas != null)
             {
                 bytesList.Add(BitConverter.GetBytes(entryMeas.CRC32));
             }
 
-            var entryDis = zFile.Entries.Find(e => e.FileName.Equals("Disableds.data", StringComparison.InvariantCultureIgnoreCase));
+            var entryDis = zFile.Entries.Find(e => e.FileName.Equals(PlatformCommonConst.SESSION_DISABLED_MEASUREMENTS_FILE_NAME, StringComparison.InvariantCultureIgnoreCase));
             if (entryDis != null)
             {
                 bytesList.Add(BitConverter.GetBytes(entryDis.CRC32));

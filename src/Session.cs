@@ -66,7 +66,7 @@ namespace Brimerel.MIP.Platform.Domain {
     public string NameWithoutExtension {
         get {
             // The check is case-sensitive, so "run.SKAX" is returned unchanged.
-            if (string.IsNullOrWhiteSpace(Name) || !Name.EndsWith(".skax"))
+            if (string.IsNullOrWhiteSpace(Name) || !Name.EndsWith(PlatformCommonConst.SESSION_EXTENSION))
             {
                 return Name;
             }
@@ -275,9 +275,9 @@ namespace Brimerel.MIP.Platform.Domain {
     {
       // Each entry is passed to AddAuditTrailSession, so every entry also has its back-reference
       // cleared.
-      foreach (var ats in auditTrailSessions)
+      foreach (var auditTrailSession in auditTrailSessions)
       {
-        AddAuditTrailSession(ats);  // also clears recursive container
+        AddAuditTrailSession(auditTrailSession);  // also clears recursive container
       }
     }
 
@@ -291,13 +291,13 @@ namespace Brimerel.MIP.Platform.Domain {
 
       // ToList takes a snapshot before sorting by Date. The stored order does not change; only the
       // returned list is in date order.
-      foreach (var ats in _auditTrailSessions.ItemList.ToList().OrderBy(o => o.Date))
+      foreach (var auditTrailSession in _auditTrailSessions.ItemList.ToList().OrderBy(o => o.Date))
       {
         // The stored entries themselves are modified: their Session is set back to this object and
         // Verified is recomputed on every call.
-        ats.Session = this;   // reset recursive container
-        ats.Verified = CryptoProvider.ValidateSignedData(ats.DataDump);
-        auditTrailSessions.Add(ats);
+        auditTrailSession.Session = this;   // reset recursive container
+        auditTrailSession.Verified = CryptoProvider.ValidateSignedData(auditTrailSession.DataDump);
+        auditTrailSessions.Add(auditTrailSession);
       }
       return auditTrailSessions;
     }
@@ -339,12 +339,12 @@ namespace Brimerel.MIP.Platform.Domain {
     {
       var sessionSignatures = new List<SessionSignature>();
 
-      foreach (var ss in _signatureContainer.ItemList.ToList().OrderBy(o => o.Date))
+      foreach (var signature in _signatureContainer.ItemList.ToList().OrderBy(o => o.Date))
       {
         // Verified is recomputed from DataDump on every call and written into the stored signature
         // objects.
-        ss.Verified = CryptoProvider.ValidateSignedData(ss.DataDump);
-        sessionSignatures.Add(ss);
+        signature.Verified = CryptoProvider.ValidateSignedData(signature.DataDump);
+        sessionSignatures.Add(signature);
       }
       return sessionSignatures;
     }

@@ -235,7 +235,7 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
             }
             // In DDE mode a missing hash file means no load, and the method returns false instead
             // of throwing as CheckAndLoad does.
-            if (_isDDE && !File.Exists(Path.ChangeExtension(_filePath, ".hsx")))
+            if (_isDDE && !File.Exists(Path.ChangeExtension(_filePath, PlatformCommonConst.HASH_FILE_EXTENSION)))
             {
                 return false;
             }
@@ -555,7 +555,7 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
                 throw new Exception("DDE: Platform file storage corrupted: instrument file does not exist.");
             }
 
-            if (_isDDE && !File.Exists(Path.ChangeExtension(_filePath, ".hsx")))
+            if (_isDDE && !File.Exists(Path.ChangeExtension(_filePath, PlatformCommonConst.HASH_FILE_EXTENSION)))
             {
                 throw new Exception("DDE: Platform file storage corrupted: instrument file hash does not exist.");
             }

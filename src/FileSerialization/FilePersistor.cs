@@ -105,7 +105,7 @@ namespace Brimerel.MIP.Platform.Domain.FileSerialization
             }
 
             // In DDE mode the hash file shares the data file's name with the extension .hsx.
-            if (_isDDE && !File.Exists(Path.ChangeExtension(_filePath, ".hsx")))
+            if (_isDDE && !File.Exists(Path.ChangeExtension(_filePath, PlatformCommonConst.HASH_FILE_EXTENSION)))
             {
                 throw new Exception("DDE: Platform file storage corrupted: file hash does not exist.");
             }

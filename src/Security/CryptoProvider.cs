@@ -263,11 +263,11 @@ namespace Brimerel.MIP.Platform.Domain.Security
             {
                 using (var rsaForEncrypt = CreateRsaCryptoServiceProvider(KeyStorageType.MachineKeyStorage, KeyNumber.Exchange))
                 {
-                    using (var rjindael = new AesCryptoServiceProvider())
+                    using (var aes = new AesCryptoServiceProvider())
                     {
-                        rjindael.GenerateIV();
-                        rjindael.GenerateKey();
-                        var encryptor = rjindael.CreateEncryptor();
+                        aes.GenerateIV();
+                        aes.GenerateKey();
+                        var encryptor = aes.CreateEncryptor();
                         byte[] encryptedData;
                         using (var msEncrypt = new MemoryStream())
                         {
@@ -283,8 +283,8 @@ namespace Brimerel.MIP.Platform.Domain.Security
 
                         var result = new byte[EncryptedAesKeySize + AesIvSize + encryptedData.Length];
 
-                        Buffer.BlockCopy(rsaForEncrypt.Encrypt(rjindael.Key, true), 0, result, 0, EncryptedAesKeySize);
-                        Buffer.BlockCopy(rjindael.IV, 0, result, EncryptedAesKeySize, AesIvSize);
+                        Buffer.BlockCopy(rsaForEncrypt.Encrypt(aes.Key, true), 0, result, 0, EncryptedAesKeySize);
+                        Buffer.BlockCopy(aes.IV, 0, result, EncryptedAesKeySize, AesIvSize);
                         Buffer.BlockCopy(encryptedData, 0, result, EncryptedAesKeySize + AesIvSize, encryptedData.Length);
 
                         return result;
@@ -346,9 +346,9 @@ namespace Brimerel.MIP.Platform.Domain.Security
 
             using (var rsaForDecrypt = CreateRsaCryptoServiceProvider(KeyStorageType.MachineKeyStorage, KeyNumber.Exchange))
             {
-                using (var rjindael = new AesCryptoServiceProvider())
+                using (var aes = new AesCryptoServiceProvider())
                 {
-                    var decryptor = rjindael.CreateDecryptor(rsaForDecrypt.Decrypt(aesKey, true), aesIv);
+                    var decryptor = aes.CreateDecryptor(rsaForDecrypt.Decrypt(aesKey, true), aesIv);
                     using (var memoryStream = new MemoryStream(data))
                     {
                         using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))

@@ -26,7 +26,7 @@ namespace Brimerel.MIP.Platform.Domain
                 // printed as a plain iteration number.
                 switch (ea.Iteration)
                 {
-                    case -1:
+                    case StepIterationChangedEventArgs.NO_MORE_ITERATIONS:
                         builder.Append(" END");
                         break;
                     case 0:
@@ -52,7 +52,7 @@ namespace Brimerel.MIP.Platform.Domain
                 // whenever IsWellLoopIterationChanged is true.
                 switch (ea.WellLoopIteration.Value)
                 {
-                    case -1:
+                    case StepIterationChangedEventArgs.NO_MORE_ITERATIONS:
                         builder.Append(" END");
                         break;
                     case 0:
@@ -405,7 +405,7 @@ namespace Brimerel.MIP.Platform.Domain
         /// Like the overload above, but the second line of each row shows the matching value from
         /// the second grid. That grid must be at least as large as the well grid.
         /// </summary>
-        public static string FormatWellArray(Well[,] wells, uint?[,] stuff)
+        public static string FormatWellArray(Well[,] wells, uint?[,] values)
         {
             StringBuilder builder = new StringBuilder();
             builder.Append("[  ]");
@@ -449,7 +449,7 @@ namespace Brimerel.MIP.Platform.Domain
                 builder.Append("[  ]");
                 for (int j = 0; j < wells.GetLength(0); j++)
                 {
-                    builder.Append(FormatCell(stuff[j, i]));
+                    builder.Append(FormatCell(values[j, i]));
                 }
                 builder.AppendLine();
             }
@@ -595,9 +595,9 @@ namespace Brimerel.MIP.Platform.Domain
             builder.Append(string.Format("[{0}: {1}: \"{2}\"]", step.OrderNumber, step.Type.ToString(), step.Name));            
         }
 
-        public static void VisualizeWellGrid(IEnumerable<Tuple<uint, uint>> points, int colums, int rows)
+        public static void VisualizeWellGrid(IEnumerable<Tuple<uint, uint>> points, int columns, int rows)
         {
-            bool[,] grid = new bool[colums, rows];
+            bool[,] grid = new bool[columns, rows];
             foreach (var p in points)
             {
                 grid[p.Item1, p.Item2] = true;

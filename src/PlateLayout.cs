@@ -86,7 +86,7 @@ namespace Brimerel.MIP.Platform.Domain
             // Two dictionaries keyed by sample Id remove duplicates, because a sample replicated
             // across several wells appears once per well. Ordinary samples and specific blanks are
             // kept apart so that blanks can be dropped afterwards.
-            var dic = new Dictionary<Guid, Sample>();
+            var sampleDic = new Dictionary<Guid, Sample>();
             var sampleBlankDic = new Dictionary<Guid, Sample>();
             var samplesWithBlanks = new List<Sample>();
             foreach (var plate in Plates)
@@ -106,7 +106,7 @@ namespace Brimerel.MIP.Platform.Domain
                     // cannot throw on a duplicate key.
                     var samples = replicate.Contents
                         .OfType<Sample>()
-                        .Where(c => !dic.ContainsKey(c.Id) && !sampleBlankDic.ContainsKey(c.Id));
+                        .Where(c => !sampleDic.ContainsKey(c.Id) && !sampleBlankDic.ContainsKey(c.Id));
                     foreach (var sample in samples)
                     {
                         if (sample.SpecificBlank != null)
@@ -122,7 +122,7 @@ namespace Brimerel.MIP.Platform.Domain
                         }
                         else
                         {
-                            dic.Add(sample.Id, sample);
+                            sampleDic.Add(sample.Id, sample);
                         }
                     }
                 }
@@ -149,7 +149,7 @@ namespace Brimerel.MIP.Platform.Domain
             // group in the order it was first met while walking plates and wells. Dictionary
             // enumeration follows insertion order only as long as nothing has been removed, and
             // removal can happen only among the blanks.
-            var list = dic.Values.ToList();
+            var list = sampleDic.Values.ToList();
             list.AddRange(sampleBlankDic.Values);
 
             return list;

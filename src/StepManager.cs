@@ -258,17 +258,17 @@ namespace Brimerel.MIP.Platform.Domain
             Step newStep =  step.Copy<Step>(true);
             // Detaching the copy from its parent makes it a free subtree ready to paste anywhere.
             newStep.Parent = null;
-            List<Step> childs = new List<Step>(); 
+            List<Step> sameKindSteps = new List<Step>(); 
             if (step.Type.IsProtocolStepType())
             {
                 // Descendants are looked up by Parent reference among all steps of the same kind.
-                childs = this.Protocol.ProtocolSteps.ConvertAll(x => (Step)x);
-                CopyChildren(step, childs, newStep, children);
+                sameKindSteps = this.Protocol.ProtocolSteps.ConvertAll(x => (Step)x);
+                CopyChildren(step, sameKindSteps, newStep, children);
             }
             else
             {
-                childs = this.Protocol.ResultSteps.ConvertAll(x => (Step)x);
-                CopyChildren(step, childs, newStep, children);
+                sameKindSteps = this.Protocol.ResultSteps.ConvertAll(x => (Step)x);
+                CopyChildren(step, sameKindSteps, newStep, children);
             }
 
             return newStep;

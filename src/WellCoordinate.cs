@@ -23,9 +23,9 @@ namespace Brimerel.MIP.Platform.Domain
             // Letters and digits are pulled out wherever they sit, so "b12" and "12B" give the
             // same result. No letters or no digits throws.
             var colString = new string(coordinate.ToUpper().Where(char.IsLetter).ToArray()); // extract part containing the letters
-            var rowString = Convert.ToInt32(new string(coordinate.ToUpper().Where(char.IsDigit).ToArray())); //extract the part containing the digits
+            var rowNumber = Convert.ToInt32(new string(coordinate.ToUpper().Where(char.IsDigit).ToArray())); //extract the part containing the digits
             // "B12" gives X=11 and Y=1.
-            X = rowString - 1; // well row's start at index 0
+            X = rowNumber - 1; // well row's start at index 0
             var indA = Char.ConvertToUtf32("A", 0); // use 'A' as a base 
             var divisionConst = (Char.ConvertToUtf32("Z", 0) - indA) + 1; // we need it for the multiplication in the case there are 2 letters
 

@@ -23,7 +23,7 @@ namespace Brimerel.MIP.Platform.Domain
         /// <summary>
         /// Keeps the plate id queue and the current plate for the run.
         /// </summary>
-        private QueueStateMachine<System.Guid> _qsm = new QueueStateMachine<Guid>();
+        private QueueStateMachine<System.Guid> _plateQueue = new QueueStateMachine<Guid>();
 
         public LayoutData()
         {
@@ -34,7 +34,7 @@ namespace Brimerel.MIP.Platform.Domain
         {
             get
             {
-                return _qsm.CurrentItem;
+                return _plateQueue.CurrentItem;
             }
         }
 
@@ -42,7 +42,7 @@ namespace Brimerel.MIP.Platform.Domain
         {
             get
             {
-                return ToPlateMoveResult(_qsm.State);
+                return ToPlateMoveResult(_plateQueue.State);
             }
         }
 
@@ -79,7 +79,7 @@ namespace Brimerel.MIP.Platform.Domain
         {
             // Only a move that brings in a plate triggers the update hook; the last-plate and
             // other results leave derived state as it was.
-            PlateMoveResult reason = ToPlateMoveResult(_qsm.MoveNext());
+            PlateMoveResult reason = ToPlateMoveResult(_plateQueue.MoveNext());
             if(reason == PlateMoveResult.FirstPlate || reason == PlateMoveResult.NextPlateIn)
             {
                 UpdateAfterPlateChange();
@@ -89,12 +89,12 @@ namespace Brimerel.MIP.Platform.Domain
 
         public IEnumerable<Guid> GetQueuedPlates()
         {
-            return _qsm.GetQueuedItems();
+            return _plateQueue.GetQueuedItems();
         }
 
         protected void InitializePlateIds(IEnumerable<Guid> plateIds)
         {
-            _qsm.Initialize(plateIds);
+            _plateQueue.Initialize(plateIds);
         }
 
         /// <summary>

@@ -650,8 +650,8 @@ namespace Brimerel.MIP.Platform.Domain
             {
                 // The step is looked up again in the session to get its name. A step that is not
                 // found there would fail on s.Name.
-                var s = CurrentSession.GetProtocolStep(step.Id);
-                var msg = string.Format(Platform_Domain.ProtocolRules_IllegalStep, s.Name, step.Type);
+                var protocolStep = CurrentSession.GetProtocolStep(step.Id);
+                var msg = string.Format(Platform_Domain.ProtocolRules_IllegalStep, protocolStep.Name, step.Type);
                 // Inserted at index 0, so this error comes before any errors already in the list.
                 errors.Insert(0, new ValidationError()
                 {

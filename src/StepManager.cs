@@ -202,21 +202,21 @@ namespace Brimerel.MIP.Platform.Domain
         {
             if (this.CanPasteCopiedStep(parentId, sisterId))
             {
-                List<Step> newKids = new List<Step>();
+                List<Step> copiedChildren = new List<Step>();
                 // Each paste clones the snapshot again, so repeated pastes produce independent
                 // steps.
-                var newStep = this.CopyStep(this.CopiedStep, this.CopiedChildren, newKids);
+                var newStep = this.CopyStep(this.CopiedStep, this.CopiedChildren, copiedChildren);
 
                 this.Protocol.AddStep(newStep, this.Protocol.GetStep(parentId), this.Protocol.GetStep(sisterId));
 
                 if (newStep.Type.IsProtocolStepType())
                 {
-                    var children = newKids.ConvertAll(x => (ProtocolStep)x);
+                    var children = copiedChildren.ConvertAll(x => (ProtocolStep)x);
                     this.Protocol.ProtocolSteps.AddRange(children);
                 }
                 else
                 {
-                    var children = newKids.ConvertAll(x => (ResultStep)x);
+                    var children = copiedChildren.ConvertAll(x => (ResultStep)x);
                     this.Protocol.ResultSteps.AddRange(children);
                 }
 
@@ -274,11 +274,11 @@ namespace Brimerel.MIP.Platform.Domain
             return newStep;
         }
 
-		protected Step CopyStep(Step step, List<Step> children, List<Step> newKids)
+		protected Step CopyStep(Step step, List<Step> children, List<Step> copiedChildren)
         {
             Step newStep =  step.Copy<Step>(true);
 
-            CopyChildren(step, children, newStep, newKids);
+            CopyChildren(step, children, newStep, copiedChildren);
             return newStep;
         }
 
@@ -315,14 +315,14 @@ namespace Brimerel.MIP.Platform.Domain
         /// Depth-first: each copy is added before its own children, so the list order is pre-order.
         /// Matching uses reference equality on Parent.
         /// </summary>
-        private static void CopyChildren(Step parent, List<Step> children, Step copiedParent, List<Step> copiedChilds)
+        private static void CopyChildren(Step parent, List<Step> children, Step copiedParent, List<Step> copiedChildren)
         {
             foreach (Step child in children.Where(s => s.Parent == parent))
             {
                 Step copiedChild = child.Copy<Step>(true);
                 copiedChild.Parent = copiedParent;
-                copiedChilds.Add(copiedChild);
-                CopyChildren(child, children, copiedChild, copiedChilds);
+                copiedChildren.Add(copiedChild);
+                CopyChildren(child, children, copiedChild, copiedChildren);
             }
         }
 

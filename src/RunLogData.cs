@@ -92,14 +92,14 @@ namespace Brimerel.MIP.Platform.Domain
             
             int startIndex = 0;
             int index = csv.IndexOf(",", startIndex, StringComparison.InvariantCultureIgnoreCase);
-            int scLength = index - startIndex;
-            if (scLength < 24) // should not be possible (yyyy-MM-dd HH:mm:ss.ffff)
+            int fieldLength = index - startIndex;
+            if (fieldLength < 24) // should not be possible (yyyy-MM-dd HH:mm:ss.ffff)
             {
                 return false;
             }
             DateTime dt;
             // Time is read as UTC and stored as UTC.
-            if (DateTime.TryParse(csv.Substring(startIndex, scLength), CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal, out dt))
+            if (DateTime.TryParse(csv.Substring(startIndex, fieldLength), CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal, out dt))
             {
                 Time = dt.ToUniversalTime();
             }
@@ -111,13 +111,13 @@ namespace Brimerel.MIP.Platform.Domain
             // Severity
             startIndex = index + 1;
             index = csv.IndexOf(",", startIndex, StringComparison.InvariantCultureIgnoreCase);
-            scLength = index - startIndex;
-            if (scLength<1) // should not be possible min: (N)
+            fieldLength = index - startIndex;
+            if (fieldLength<1) // should not be possible min: (N)
             {
                 return false;
             }
             // Any integer is accepted and cast, even one not defined in the enum.
-            if (int.TryParse(csv.Substring(startIndex, scLength), System.Globalization.NumberStyles.Integer, CultureInfo.InvariantCulture, out val))
+            if (int.TryParse(csv.Substring(startIndex, fieldLength), System.Globalization.NumberStyles.Integer, CultureInfo.InvariantCulture, out val))
             {
                 Severity = (Severity)val;
             }
@@ -129,12 +129,12 @@ namespace Brimerel.MIP.Platform.Domain
             // Type
             startIndex = index + 1;
             index = csv.IndexOf(",", startIndex, StringComparison.InvariantCultureIgnoreCase);
-            scLength = index - startIndex;
-            if (scLength < 1) // should not be possible
+            fieldLength = index - startIndex;
+            if (fieldLength < 1) // should not be possible
             {
                 return false;
             }
-            if (int.TryParse(csv.Substring(startIndex, scLength), System.Globalization.NumberStyles.Integer, CultureInfo.InvariantCulture, out val))
+            if (int.TryParse(csv.Substring(startIndex, fieldLength), System.Globalization.NumberStyles.Integer, CultureInfo.InvariantCulture, out val))
             {
                 Type = (MessageType)val;
             }
@@ -146,10 +146,10 @@ namespace Brimerel.MIP.Platform.Domain
             // StepNo
             startIndex = index + 1;
             index = csv.IndexOf(",", startIndex, StringComparison.InvariantCultureIgnoreCase);
-            scLength = index - startIndex;
-            if (scLength > 0)
+            fieldLength = index - startIndex;
+            if (fieldLength > 0)
             {
-                if (int.TryParse(csv.Substring(startIndex, scLength), System.Globalization.NumberStyles.Integer, CultureInfo.InvariantCulture, out val))
+                if (int.TryParse(csv.Substring(startIndex, fieldLength), System.Globalization.NumberStyles.Integer, CultureInfo.InvariantCulture, out val))
                 {
                     StepIndex = val;
                 }

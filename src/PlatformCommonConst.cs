@@ -34,10 +34,6 @@ namespace Brimerel.MIP.Platform.Domain
 
 		public const string PLATFORM_STORAGE_FOLDER = @"Brimerel\MIP\Platform\Storage\{0}";
 
-		/// <summary>
-		/// Written with escaped backslashes rather than a verbatim string; the value is the same
-		/// relative path.
-		/// </summary>
 		public const string DEFAULT_READER_SESSION_FOLDER = "Brimerel\\MIP\\Readers\\Sessions";
 
 		public const string VERIFICATION_FILES_FOLDER = @"Brimerel\MIP\VerificationFiles";

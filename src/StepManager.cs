@@ -50,7 +50,6 @@ namespace Brimerel.MIP.Platform.Domain
 
         public bool CanPasteCopiedStep(Guid parentId = new Guid(), Guid sisterId = new Guid())
         {
-            bool result = false;
             if (this.CopiedStep != null && this.CanHaveAsChild(this.CopiedStep.Type, parentId))
             {
                 // At root only CanHaveAsChild is checked. Under a parent the whole copied
@@ -65,12 +64,11 @@ namespace Brimerel.MIP.Platform.Domain
                 }
                 return true;
             }
-            return result;
+            return false;
         }
 
         public bool CanPasteCutStep(Guid parentId = new Guid(), Guid sisterId = new Guid())
         {
-            bool result = false;
             if (this.CutStep != null && this.CanHaveAsChild(this.CutStep.Type, parentId))
             {
                 if (parentId != default(Guid))
@@ -83,7 +81,7 @@ namespace Brimerel.MIP.Platform.Domain
                 }
                 return true;
             }
-            return result;
+            return false;
         }
 
         /// <summary>
